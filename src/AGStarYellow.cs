@@ -1,0 +1,22 @@
+using UnityEngine;
+
+public class AGStarYellow : AGStarBase
+{
+    protected override void Awake()
+    {
+        base.Awake();
+    }
+    protected override void FixedUpdate()
+    {
+        base.FixedUpdate();
+    }
+    protected override void OnTriggerEnter2D(Collider2D collision)
+    {
+        base.OnTriggerEnter2D(collision);
+    }
+
+    public override int FnGetStarIndex()
+    {
+        return 1;
+    }
+}

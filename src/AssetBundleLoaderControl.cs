@@ -1,0 +1,13 @@
+using UnityEngine;
+
+
+
+
+
+/// <summary>
+/// Has no members, so attaching it adds no behaviour.
+/// </summary>
+public class AssetBundleLoaderControl:MonoBehaviour
+{
+    
+}

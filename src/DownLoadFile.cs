@@ -1,0 +1,66 @@
+using System;
+using System.IO;
+using UnityEngine;
+using System.Collections;
+using UnityEngine.Networking;
+
+public class DownLoadFile
+{
+    const string url = "http://assets.example/HotFixAssetBandle/";
+    const string http = "http://admin.example/indieAdmin/";
+    internal static event Action<string> OnDownloadProgressEvent;
+    internal static event Action OnUnZipCompletedEvent;
+    internal static event Action OnDownloadCompleteEvent;
+
+    public static IEnumerator DownLoadUnity(string url, string desFileName)
+    {
+        OnDownloadProgressEvent = Debuglog;
+        string serverurl = url;
+        //开始分包下载
+        if (!File.Exists(desFileName))
+        {
+            UnityWebRequest remoteRequest = UnityWebRequest.Get(serverurl);
+            yield return remoteRequest.SendWebRequest();
+            if (remoteRequest.isDone)
+            {
+                int packLength = 20480;
+                byte[] ns = remoteRequest.downloadHandler.data;
+                int nReadSize = 0;
+                byte[] nbytes = new byte[packLength];
+                using (FileStream fileStream = new FileStream(desFileName, FileMode.OpenOrCreate, FileAccess.ReadWrite))
+                {
+                    using (Stream netStream = new MemoryStream(remoteRequest.downloadHandler.data))
+                    {
+                        nReadSize = netStream.Read(nbytes, 0, packLength);
+                        while (nReadSize > 0)
+                        {
+                            fileStream.Write(nbytes, 0, nReadSize);
+                            nReadSize = netStream.Read(
+                              nbytes, 0, packLength);
+                            double nCurrentLength = fileStream.Length * 1.0 / 1048576;
+                            double nTotalLength = remoteRequest.downloadHandler.data.Length * 1.0 / 1048576;
+                            string downloadProgress = string.Format("已下载 {0:F}M / {1:F}M", nCurrentLength, nTotalLength);
+                            if (OnDownloadProgressEvent != null)
+                            {
+                                OnDownloadProgressEvent.Invoke(downloadProgress);
+                            }
+                            Debug.Log(downloadProgress);
+                            yield return null;
+                        }
+                    }
+
+                }
+            }
+        }
+        if (OnDownloadCompleteEvent != null)
+        {
+            Debug.Log("download  finished");
+            OnDownloadCompleteEvent.Invoke();
+        }
+
+    }
+    public static void Debuglog(string ss)
+    {
+        UnityEngine.Debug.Log(ss);
+    }
+}

@@ -1,0 +1,81 @@
+using System;
+using QFramework.Example;
+using UnityEngine;
+using DorraRo.Extension;
+
+namespace QFramework.Example
+{
+    /// <summary>
+    /// 派发的事件，用以接收相关事件
+    /// </summary>
+    public class QMjLevelMsg : QMsg
+    {
+        public string UmengStatus;
+        /// <summary>
+        /// Each constructor tags the message with a fixed event id (3009, 3010, 3001, 3019, 3020)
+        /// that receivers switch on, so ids must stay in step with the handlers.
+        /// </summary>
+        public QMjLevelMsg(Type type) : base(3009)
+        {
+            OpenMjElement = type;
+        }
+
+        public QMjLevelMsg(Type type, int chapter) : base(3010)
+        {
+            OpenMjElement = type;
+            Chapter = chapter;
+        }
+
+        public QMjLevelMsg(LevelCache level) : base(3001)
+        {
+            Level = level;
+        }
+
+        /// <summary>
+        /// Unlike the other constructors, the caller supplies the event id here.
+        /// </summary>
+        public QMjLevelMsg(int score, int eventId, bool isGetCrown = false)
+        {
+            Score = score;
+            IsGetCrown = isGetCrown;
+            EventID = eventId;
+        }
+
+        public Type OpenMjElement
+        {
+            get; set;
+        }
+
+        public int Chapter
+        {
+            get; set;
+        }
+
+        public QMjLevelMsg(string umengStatus) : base(3019)
+        {
+            UmengStatus = umengStatus;
+        }
+
+        public bool ActiveBanner;
+
+        public QMjLevelMsg(bool activeBanner) : base(3020)
+        {
+            ActiveBanner = activeBanner;
+        }
+
+        public LevelCache Level
+        {
+            get; set;
+        }
+
+        public int Score
+        {
+            get; set;
+        }
+
+        public bool IsGetCrown
+        {
+            get; set;
+        }
+    }
+}

@@ -1,0 +1,27 @@
+using UnityEngine;
+using Umeng;
+
+public class UmengAndroidLifeCycleCallBack : MonoBehaviour
+{
+    private void Awake()
+    {
+        DontDestroyOnLoad(transform.gameObject);
+    }
+
+    private void OnApplicationPause(bool isPause)
+    {
+        if (isPause)
+        {
+            Umeng.Analytics.onPause();
+        }
+        else
+        {
+            Umeng.Analytics.onResume();
+        }
+    }
+
+    private void OnApplicationQuit()
+    {
+        Umeng.Analytics.onKillProcess();
+    }
+}
