@@ -5,6 +5,7 @@ using UnityEngine.Networking;
 using UniRx;
 using QFramework;
 using QFramework.Example;
+using DorraRo.AreaGame;
 
 /// <summary>
 /// Scene entry point. Instance points at the live copy, is set in Awake and is cleared in

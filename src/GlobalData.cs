@@ -1,4 +1,3 @@
-using MyDictionary;
 using System;
 /// <summary>
 /// One global setting. The value stays raw text, and callers split it as they need.

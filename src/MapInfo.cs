@@ -1,5 +1,6 @@
 using UnityEngine;
 using DorraRo;
+using QFramework;
 /// <summary>
 /// 地图初始化管理器
 /// </summary>

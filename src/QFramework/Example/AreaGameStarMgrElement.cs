@@ -3,6 +3,7 @@ using QFramework;
 using UnityEngine;
 using UnityEngine.UI;
 using DorraRo.Extension;
+using DorraRo.AreaGame;
 
 namespace QFramework.Example
 {

@@ -8,6 +8,7 @@ namespace QFramework.Example
     using UnityEngine.UI;
     using DorraRo;
     using DorraRo.Extension;
+    using DorraRo.AreaGame;
 
     /// <summary>
     /// Level panel for the area game: stars picked up by the piece add to a running score, and

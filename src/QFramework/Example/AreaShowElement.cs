@@ -5,6 +5,7 @@ using UnityEngine.EventSystems;
 using DG.Tweening;
 using DorraRo;
 using DorraRo.Extension;
+using DorraRo.AreaGame;
 
 namespace QFramework.Example
 {

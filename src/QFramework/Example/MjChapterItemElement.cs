@@ -1,13 +1,13 @@
 using DG.Tweening;
 using QFramework;
 using QFramework.Example;
-using QFramework.ResKit;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using DorraRo.Extension;
+using DorraRo.AreaGame;
 
 namespace QFramework.Example
 {

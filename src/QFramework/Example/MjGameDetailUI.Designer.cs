@@ -2,7 +2,9 @@ using UnityEngine;
 using UnityEngine.UI;
 using DorraRo;
 using System;
-using MyDebug;
+using static MyDebug;
+using DorraRo.AreaGame;
+using DorraRo.Extension;
 
 namespace QFramework.Example
 {

@@ -1,10 +1,11 @@
 using System.Collections;
 using DG.Tweening;
-using MyDebug;
+using static MyDebug;
 using QFramework.Example;
 using UnityEngine;
 using UnityEngine.UI;
 using DorraRo.Extension;
+using DorraRo.AreaGame;
 
 namespace QFramework.Example
 {

@@ -1,4 +1,3 @@
-using Selnevex;
 using DG.Tweening;
 using QFramework;
 using QFramework.GameTools;
@@ -8,6 +7,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using DorraRo;
 using DorraRo.Extension;
+using DorraRo.AreaGame;
 
 namespace QFramework.Example
 {

@@ -1,6 +1,5 @@
 using QFramework;
 using QFramework.Example;
-using QFramework.ResKit;
 using UnityEngine;
 using UnityEngine.UI;
 using DorraRo.Extension;

@@ -1,11 +1,11 @@
 using DG.Tweening;
 using QFramework;
 using QFramework.Example;
-using QFramework.ResKit;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using DorraRo.Extension;
+using DorraRo.AreaGame;
 
 namespace QFramework.Example
 {

@@ -3,11 +3,10 @@ using System.Collections.Generic;
 using UnityEngine;
 using QFramework;
 using QFramework.Example;
-using QFramework.ResKit;
 using DG.Tweening;
 using DorraRo.Extension;
 using UnityEngine.UI;
-using DorraRo.Core;
+using DorraRo.AreaGame;
 
 namespace QFramework.Example
 {

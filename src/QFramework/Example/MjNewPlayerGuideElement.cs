@@ -5,6 +5,7 @@ using UnityEngine.EventSystems;
 using DorraRo.Extension;
 using DorraRo;
 using DG.Tweening;
+using DorraRo.AreaGame;
 namespace QFramework.Example
 {
 	/// <summary>

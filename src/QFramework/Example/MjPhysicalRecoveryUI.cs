@@ -2,9 +2,9 @@ using DG.Tweening;
 using QFramework;
 using QFramework.Example;
 using DorraRo.Extension;
-using QFramework.ResKit;
 using UnityEngine;
 using UnityEngine.UI;
+using DorraRo.AreaGame;
 
 namespace QFramework.Example
 {

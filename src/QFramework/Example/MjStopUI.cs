@@ -1,18 +1,14 @@
 using DG.Tweening;
-using DG.Tweening.Plugins.Core.PathCore;
-using FlyBoardGame;
-using FlyBoardGame.SkillsData;
 using UnityEngine;
 using QFramework;
-using QFramework.Log;
 using UnityEngine.Networking;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using UnityEngine.U2D;
 using DorraRo;
-using DorraRo.Data;
 using DorraRo.UI;
 using Logger = UnityEngine.Logger;
+using DorraRo.AreaGame;
 
 namespace QFramework.Example
 {

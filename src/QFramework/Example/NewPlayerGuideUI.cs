@@ -1,11 +1,9 @@
 using System;
 using DG.Tweening;
 using UnityEngine.UI;
-using FlyBoardGame;
 using UnityEngine.SceneManagement;
 using UnityEngine.Networking;
 using QFramework;
-using QFramework.Log;
 using UnityEngine;
 using Newtonsoft.Json;
 using DorraRo;

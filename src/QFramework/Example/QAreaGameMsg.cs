@@ -1,4 +1,5 @@
 using UnityEngine;
+using DorraRo.AreaGame;
 
 namespace QFramework.Example
 {

@@ -4,7 +4,6 @@ using UnityEngine.SceneManagement;
 using UnityEngine.Networking;
 using QFramework;
 using UnityEngine;
-using QFramework.Log;
 namespace QFramework.Example
 {
 	public class UIAgreementData : UIPanelData

@@ -5,9 +5,7 @@ using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 using UnityEngine.Networking;
 using QFramework;
-using DG.Tweening.Plugins.Core.PathCore;
 using UnityEngine;
-using QFramework.Log;
 using DorraRo;
 
 namespace QFramework.Example

@@ -7,6 +7,7 @@ using QFramework;
 using UniRx;
 using UnityEngine;
 using UnityEngine.Networking;
+using DorraRo.AreaGame;
 
 namespace QFramework.PerimeterGame
 {

@@ -1,0 +1,11 @@
+namespace DorraRo.AreaGame
+{
+    public enum AreaGame_Status
+    {
+        Waiting,
+        Play,
+        Stop,
+        Settlement,
+        End,
+    }
+}

@@ -1,0 +1,200 @@
+// Stand-in for UnityEngine.Events (UnityEvent, UnityAction) and UnityEngine.EventSystems (pointer events, handlers):
+// plain working replacement, called members only. InputDriver is the host's pointer: it taps and drags objects.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine.Events
+{
+    public delegate void UnityAction();
+    public delegate void UnityAction<T0>(T0 arg0);
+
+    public class UnityEvent
+    {
+        List<UnityAction> mCalls = new List<UnityAction>();
+        public void AddListener(UnityAction call) { mCalls.Add(call); }
+        public void RemoveListener(UnityAction call) { mCalls.Remove(call); }
+        public void RemoveAllListeners() { mCalls.Clear(); }
+        public void Invoke()
+        {
+            foreach (UnityAction c in mCalls.ToArray()) c();
+        }
+    }
+
+    public class UnityEvent<T0>
+    {
+        List<UnityAction<T0>> mCalls = new List<UnityAction<T0>>();
+        public void AddListener(UnityAction<T0> call) { mCalls.Add(call); }
+        public void RemoveListener(UnityAction<T0> call) { mCalls.Remove(call); }
+        public void RemoveAllListeners() { mCalls.Clear(); }
+        public void Invoke(T0 arg0)
+        {
+            foreach (UnityAction<T0> c in mCalls.ToArray()) c(arg0);
+        }
+    }
+}
+
+namespace UnityEngine.EventSystems
+{
+    public abstract class UIBehaviour : MonoBehaviour
+    {
+        protected virtual void OnEnable() { }
+        public virtual bool IsActive() { return isActiveAndEnabled; }
+    }
+
+    public class BaseEventData { }
+
+    public struct RaycastResult
+    {
+        public GameObject gameObject;
+        public Vector2 screenPosition;
+    }
+
+    public class PointerEventData : BaseEventData
+    {
+        public enum InputButton { Left, Right, Middle }
+        public Vector2 position, delta, pressPosition;
+        public RaycastResult pointerCurrentRaycast, pointerPressRaycast;
+        public GameObject pointerEnter, pointerPress, pointerDrag;
+        public bool eligibleForClick, dragging;
+        public int pointerId;
+        public InputButton button;
+        // Screen-space overlay: no camera.
+        public Camera enterEventCamera { get { return null; } }
+    }
+
+    public interface IEventSystemHandler { }
+    public interface IPointerEnterHandler : IEventSystemHandler { void OnPointerEnter(PointerEventData eventData); }
+    public interface IPointerExitHandler : IEventSystemHandler { void OnPointerExit(PointerEventData eventData); }
+    public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
+    public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
+    public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
+    public interface IBeginDragHandler : IEventSystemHandler { void OnBeginDrag(PointerEventData eventData); }
+    public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
+    public interface IEndDragHandler : IEventSystemHandler { void OnEndDrag(PointerEventData eventData); }
+
+    /// <summary>
+    /// The host's pointer (one touch), sending events the way the engine's input module does. The pointer is over the
+    /// target's centre (1 world unit = 1 screen pixel); raycast results point at the target. Down goes to the first
+    /// object up from the target with a handler; click goes to that pressed object on release if it is also the
+    /// first click handler; a drag goes to the first drag handler, and if that differs from the pressed object, the
+    /// pressed one gets up at once and no click. A target that is inactive, or whose graphics all have
+    /// raycastTarget off, or whose ICanvasRaycastFilter refuses the point, is not hit: nothing is sent.
+    /// </summary>
+    public static class InputDriver
+    {
+        /// <summary>Enter, down, up, click (exit). True if a click handler got the click.</summary>
+        public static bool Tap(GameObject go)
+        {
+            PointerEventData e = Press(go);
+            return e != null && Release(go, e);
+        }
+
+        /// <summary>Down, a frame, begin-drag, then `steps` drags each moving by delta/steps with a frame after
+        /// each, end-drag, up (click if still eligible). True if a drag handler took the drag.</summary>
+        public static bool Drag(GameObject go, Vector2 delta, int steps = 5)
+        {
+            PointerEventData e = Press(go);
+            if (e == null) return false;
+            EngineHost.Frame();
+            bool drag = e.pointerDrag != null;
+            if (drag)
+            {
+                e.dragging = true;
+                Exec<IBeginDragHandler>(e.pointerDrag, h => h.OnBeginDrag(e));
+                if (e.pointerPress != e.pointerDrag)
+                {
+                    Exec<IPointerUpHandler>(e.pointerPress, h => h.OnPointerUp(e));
+                    e.eligibleForClick = false;
+                    e.pointerPress = null;
+                }
+            }
+            steps = Math.Max(1, steps);
+            for (int i = 0; i < steps; i++)
+            {
+                e.delta = delta / steps;
+                e.position += e.delta;
+                e.pointerCurrentRaycast = new RaycastResult { gameObject = go, screenPosition = e.position };
+                if (drag) Exec<IDragHandler>(e.pointerDrag, h => h.OnDrag(e));
+                EngineHost.Frame();
+            }
+            e.delta = Vector2.zero;
+            Release(go, e);
+            return drag;
+        }
+
+        static PointerEventData Press(GameObject go)
+        {
+            if (go == null || !go.activeInHierarchy) return null;
+            Vector2 p = go.transform.position;
+            RectTransform rt = go.transform as RectTransform;
+            if (rt != null)
+            {
+                Vector3[] c = new Vector3[4];
+                rt.GetWorldCorners(c);
+                p = (c[0] + c[2]) / 2;
+            }
+            bool hit = true;
+            foreach (Component c in go.GetComponents<Component>())
+            {
+                UnityEngine.UI.Graphic g = c as UnityEngine.UI.Graphic;
+                if (g != null && (hit = Live(g) && g.raycastTarget)) break;
+            }
+            foreach (Component c in go.GetComponents<Component>())
+            {
+                ICanvasRaycastFilter f = c as ICanvasRaycastFilter;
+                if (f != null && Live(c) && !f.IsRaycastLocationValid(p, null)) hit = false;
+            }
+            if (!hit) return null;
+            PointerEventData e = new PointerEventData { position = p, pressPosition = p, eligibleForClick = true };
+            e.pointerCurrentRaycast = e.pointerPressRaycast = new RaycastResult { gameObject = go, screenPosition = p };
+            e.pointerEnter = go;
+            for (Transform t = go.transform; t != null; t = t.parent) Exec<IPointerEnterHandler>(t.gameObject, h => h.OnPointerEnter(e));
+            e.pointerPress = Handler<IPointerDownHandler>(go);
+            if (e.pointerPress != null) Exec<IPointerDownHandler>(e.pointerPress, h => h.OnPointerDown(e));
+            else e.pointerPress = Handler<IPointerClickHandler>(go);
+            e.pointerDrag = Handler<IDragHandler>(go);
+            return e;
+        }
+
+        static bool Release(GameObject go, PointerEventData e)
+        {
+            if (e.dragging) Exec<IEndDragHandler>(e.pointerDrag, h => h.OnEndDrag(e));
+            Exec<IPointerUpHandler>(e.pointerPress, h => h.OnPointerUp(e));
+            bool click = e.eligibleForClick && e.pointerPress != null && e.pointerPress == Handler<IPointerClickHandler>(go)
+                && Exec<IPointerClickHandler>(e.pointerPress, h => h.OnPointerClick(e));
+            e.pointerPress = e.pointerDrag = null;
+            e.dragging = false;
+            for (Transform t = go.transform; t != null; t = t.parent) Exec<IPointerExitHandler>(t.gameObject, h => h.OnPointerExit(e));
+            e.pointerEnter = null;
+            return click;
+        }
+
+        static bool Live(Component c) { Behaviour b = c as Behaviour; return c != null && (b == null || b.isActiveAndEnabled); }
+
+        /// <summary>First object from go up its parents with an active, enabled T.</summary>
+        static GameObject Handler<T>(GameObject go)
+        {
+            for (Transform t = go == null ? null : go.transform; t != null; t = t.parent)
+            {
+                foreach (Component c in t.GetComponents<Component>()) if (c is T && Live(c)) return t.gameObject;
+            }
+            return null;
+        }
+
+        /// <summary>Sends to every active, enabled T on go.</summary>
+        static bool Exec<T>(GameObject go, Action<T> f)
+        {
+            bool any = false;
+            if (go == null) return false;
+            foreach (Component c in go.GetComponents<Component>())
+            {
+                if (c is T && Live(c))
+                {
+                    f((T)(object)c);
+                    any = true;
+                }
+            }
+            return any;
+        }
+    }
+}
