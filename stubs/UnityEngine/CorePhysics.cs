@@ -76,7 +76,7 @@ namespace UnityEngine
 
         static void Enter(Collider2D self, Collider2D other)
         {
-            if (!self.isActiveAndEnabled || !other.isActiveAndEnabled) return;
+            if (!self.isActiveAndEnabled) return;
             foreach (MonoBehaviour c in self.gameObject.GetComponents<MonoBehaviour>())
             {
                 if (c.isActiveAndEnabled && !c.mDestroyed) EngineHost.Send(c, "OnTriggerEnter2D", other);

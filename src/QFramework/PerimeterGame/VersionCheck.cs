@@ -185,7 +185,7 @@ namespace QFramework.PerimeterGame
         public string ServerHotPath { get; set; }
         public string PostUrl
         {
-            get { return "http://versions.example:8991/info"; }
+            get { return Environment.GetEnvironmentVariable("VERSION_SERVER_URL") ?? "http://versions.example:8991/info"; }
         }
 
         

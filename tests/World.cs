@@ -1,0 +1,26 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Each test gets an empty engine and its own persistent data folder.</summary>
+public abstract class World : IDisposable
+{
+    readonly string mDir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+
+    protected World()
+    {
+        EngineHost.Settings.PersistentDataPath = mDir;
+        EngineHost.Reset();
+    }
+
+    public void Dispose()
+    {
+        if (Directory.Exists(mDir))
+        {
+            Directory.Delete(mDir, true);
+        }
+    }
+}
