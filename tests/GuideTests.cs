@@ -1,0 +1,88 @@
+using System;
+using System.IO;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>J14: the tutorial of chapter 1 level 1, played through the start's GameHost on a new profile.</summary>
+[Collection("game")]
+public class GuideTests : IDisposable
+{
+    readonly string mDir = Path.Combine(Path.GetTempPath(), "guide-test-" + Guid.NewGuid().ToString("N"));
+
+    public void Dispose() { if (Directory.Exists(mDir)) Directory.Delete(mDir, true); }
+
+    /// <summary>What a player following the texts and fingers does, one entry per step, from step 1;
+    /// a rocker is dragged by the finger's slide (start to end of the step's finger path).</summary>
+    static readonly string[] Player =
+    {
+        "tap M", "drag MjGameVirsualRockerElement 20 0", "wait 1;tap M", "wait 1;drag Img_GreenVrisualRocker",
+        "tap M", "wait 1;tap M", "wait 1;drag Img_YellowVrisualRocker", "tap M", "wait 1;tap M",
+        "drag Img_BlackVrisualRocker;tap M", "wait 2;tap M", "tap Btn_AreaShow", "tap Btn_CloseAreaShow",
+        "wait 1;tap M", "wait 1;drag Img_BlueVrisualRocker", "drag Img_ToMagicVrisualRocker",
+    };
+
+    GameHost mHost;
+
+    void Do(string commands, int step = 0)
+    {
+        foreach (string c in commands.Split(';'))
+        {
+            string cmd = c.Replace("tap M", "tap NewPlayerGuideUI/Img_Mask");
+            if (cmd.StartsWith("drag Img_"))
+            {
+                AreaGuideData d = AreaGuideDataControl.Instance.FnGetDataByChapterId(step);
+                Vector3 v = GameHost.Find(d.BeGuidedPath2).transform.position - GameHost.Find(d.BeGuidedPath1).transform.position;
+                cmd += " " + (int)v.x + " " + (int)v.y;
+            }
+            Assert.Equal("", mHost.Command(cmd));
+        }
+    }
+
+    void OpenLevel1()
+    {
+        mHost = new GameHost(mDir, false, 1);
+        Do("wait 1;tap Toggle;tap Btn_Start;wait 1;tap Btn_Chapter#1;wait 1;tap Img_Icon#1;wait 1");
+    }
+
+    static string GuideText()
+    {
+        GameObject t = GameHost.Find("NewPlayerGuideUI/Rt_Content/Txt_Context");
+        return t == null ? null : t.GetComponent<Text>().text;
+    }
+
+    static string StepText(int id) { return AreaGuideDataControl.Instance.FnGetDataByChapterId(id).GuideContent.Replace("\\n", "\n"); }
+
+    void PlayGuide()
+    {
+        OpenLevel1();
+        Assert.Equal(StepText(1), GuideText());
+        for (int i = 0; i < Player.Length; i++)
+        {
+            Do(Player[i], i + 1);
+            Assert.Equal(i + 2 <= 16 ? StepText(i + 2) : null, GuideText());
+        }
+        Do("wait 5");
+    }
+
+    [Fact]
+    public void J14_GuideRunsEveryStepThenTheLevelSettlesAndIsScored()
+    {
+        PlayGuide();
+        string screen = GameHost.Screen();
+        Assert.Null(GameHost.Find("NewPlayerGuideUI"));
+        Assert.Contains("MjGameEndUI/Rt_Star/Img_Grade3", screen);
+        Assert.Contains("Txt_TotalStart  \"3\"", screen);
+        Assert.Empty(EngineHost.Errors);
+    }
+
+    [Fact]
+    public void J14_ScoredFirstLevelStartsWithoutGuide()
+    {
+        PlayGuide();
+        OpenLevel1();
+        Assert.NotNull(GameHost.Find("AreaGameUI/Rt_StartTitle"));
+        Assert.Null(GameHost.Find("NewPlayerGuideUI"));
+        Assert.Null(GameHost.Find("MjNewPlayerGuideElement"));
+    }
+}
