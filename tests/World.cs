@@ -10,6 +10,9 @@ public abstract class World : IDisposable
 {
     readonly string mDir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
 
+    /// <summary>This test's persistent data folder (e.g. for a GameHost).</summary>
+    protected string Folder { get { return mDir; } }
+
     protected World()
     {
         EngineHost.Settings.PersistentDataPath = mDir;

@@ -30,7 +30,7 @@ public class VersionServer : IDisposable
             port = ((IPEndPoint)free.LocalEndpoint).Port;
             free.Stop();
         }
-        VersionServer server = new VersionServer { mDir = Path.GetFullPath(dir), Url = "http://127.0.0.1:" + port };
+        VersionServer server = new VersionServer { mDir = Path.GetFullPath(dir).TrimEnd(Path.DirectorySeparatorChar), Url = "http://127.0.0.1:" + port };
         server.mListener.Prefixes.Add(server.Url + "/");
         server.mListener.Start();
         new Thread(server.FnLoop) { IsBackground = true }.Start();
