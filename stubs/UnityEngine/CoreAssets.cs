@@ -21,7 +21,6 @@ namespace UnityEngine
 
     public class Texture2D : Texture
     {
-        [SerializeField] Color[] m_Pixels;
         public Texture2D(int width, int height)
         {
             m_Width = width;
@@ -29,20 +28,13 @@ namespace UnityEngine
         }
         Texture2D() { }
         /// <summary>A blank placeholder's pixels are all white.</summary>
-        public Color GetPixel(int x, int y) { return m_Pixels == null ? Color.white : m_Pixels[y * m_Width + x]; }
-        public void SetPixel(int x, int y, Color c)
-        {
-            if (m_Pixels == null) m_Pixels = Enumerable.Repeat(Color.white, m_Width * m_Height).ToArray();
-            m_Pixels[y * m_Width + x] = c;
-        }
-        public void Apply() { }
+        public Color GetPixel(int x, int y) { return Color.white; }
         public bool LoadImage(byte[] data)
         {
             // A PNG's size stands in its header (IHDR), as big-endian ints at bytes 16 and 20.
             if (data == null || data.Length < 24) return false;
             m_Width = (data[16] << 24) | (data[17] << 16) | (data[18] << 8) | data[19];
             m_Height = (data[20] << 24) | (data[21] << 16) | (data[22] << 8) | data[23];
-            m_Pixels = null;
             return true;
         }
     }
@@ -74,7 +66,6 @@ namespace UnityEngine
         [SerializeField] byte[] m_Bytes;
         public TextAsset() : this("") { }
         public TextAsset(string text) { m_Bytes = System.Text.Encoding.UTF8.GetBytes(text); }
-        public static TextAsset FromBytes(byte[] bytes) { return new TextAsset { m_Bytes = bytes }; }
         public string text { get { return System.Text.Encoding.UTF8.GetString(m_Bytes).TrimStart('\uFEFF'); } }
         public byte[] bytes { get { return m_Bytes; } }
         public override string ToString() { return text; }
@@ -84,9 +75,6 @@ namespace UnityEngine
     {
         [SerializeField] int m_Samples, m_Channels, m_Frequency;
         public float length { get { return m_Frequency == 0 ? 0 : (float)m_Samples / m_Frequency; } }
-        public int samples { get { return m_Samples; } }
-        public int channels { get { return m_Channels; } }
-        public int frequency { get { return m_Frequency; } }
         public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
         {
             return new AudioClip { name = name, m_Samples = lengthSamples, m_Channels = channels, m_Frequency = frequency };
@@ -122,25 +110,7 @@ namespace UnityEngine
             color = source.color;
             mFloats = new Dictionary<string, float>(source.mFloats);
         }
-        public Shader shader { get { return m_Shader; } set { m_Shader = value; } }
         public void SetFloat(string property, float value) { mFloats[property] = value; }
-        public float GetFloat(string property)
-        {
-            float v;
-            return mFloats.TryGetValue(property, out v) ? v : 0;
-        }
-        public bool HasProperty(string property) { return mFloats.ContainsKey(property); }
-    }
-
-    public class ResourceRequest : AsyncOperation
-    {
-        public Object asset { get; internal set; }
-        internal ResourceRequest(Object asset)
-        {
-            this.asset = asset;
-            isDone = true;
-            progress = 1;
-        }
     }
 
     public static class Resources
@@ -223,9 +193,7 @@ namespace UnityEngine
         }
         public static Object Load(string path) { return Load(path, typeof(Object)); }
         public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
-        public static ResourceRequest LoadAsync<T>(string path) where T : Object { return new ResourceRequest(Load<T>(path)); }
-        public static ResourceRequest LoadAsync(string path, Type type) { return new ResourceRequest(Load(path, type)); }
-        public static AsyncOperation UnloadUnusedAssets() { return new ResourceRequest(null); }
+        public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation(true); }
         public static void UnloadAsset(Object asset)
         {
             foreach (string k in sCache.Where(p => p.Value == asset).Select(p => p.Key).ToArray()) sCache.Remove(k);

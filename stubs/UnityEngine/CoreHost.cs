@@ -267,8 +267,6 @@ namespace UnityEngine
         {
             GameObject go = new GameObject(src.name, true);
             go.mActiveSelf = src.mActiveSelf;
-            go.tag = src.tag;
-            go.layer = src.layer;
             map[src] = go;
             if (src.transform is RectTransform) go.transform.ToRect();
             map[src.transform] = go.transform;
@@ -367,7 +365,6 @@ namespace UnityEngine
 
     public class YieldInstruction { }
     public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
     public sealed class WaitForSeconds : YieldInstruction
     {
         internal float mSeconds;
@@ -380,17 +377,15 @@ namespace UnityEngine
         public bool MoveNext() { return keepWaiting; }
         public void Reset() { }
     }
-    public class WaitUntil : CustomYieldInstruction
-    {
-        Func<bool> mPredicate;
-        public WaitUntil(Func<bool> predicate) { mPredicate = predicate; }
-        public override bool keepWaiting { get { return !mPredicate(); } }
-    }
     public class AsyncOperation : YieldInstruction
     {
         public bool isDone { get; protected set; }
         public float progress { get; protected set; }
-        public bool allowSceneActivation = true;
+        protected AsyncOperation() { }
+        internal AsyncOperation(bool done)
+        {
+            isDone = done;
+        }
     }
 
     internal static class Coroutines
@@ -494,29 +489,22 @@ namespace UnityEngine
     public static class Time
     {
         public static float fixedDeltaTime = 0.02f;
-        public static float timeScale = 1;
         public static int frameCount { get; private set; }
         public static float time { get; private set; }
-        public static float unscaledTime { get; private set; }
-        public static float deltaTime { get { return fixedDeltaTime * timeScale; } }
+        public static float deltaTime { get { return fixedDeltaTime; } }
         public static float unscaledDeltaTime { get { return fixedDeltaTime; } }
-        public static float realtimeSinceStartup { get { return unscaledTime; } }
         internal static void Advance()
         {
             frameCount++;
             time += deltaTime;
-            unscaledTime += fixedDeltaTime;
         }
         internal static void Reset()
         {
             frameCount = 0;
             time = 0;
-            unscaledTime = 0;
-            timeScale = 1;
         }
     }
 
-    public enum LogType { Error, Assert, Warning, Log, Exception }
 
     public static class Debug
     {
@@ -533,18 +521,13 @@ namespace UnityEngine
         public static void LogError(object message) { Write("Error: " + message, true); }
         public static void LogError(object message, Object context) { LogError(message); }
         public static void LogException(Exception e) { Write("Exception: " + e, true); }
-        public static void LogFormat(string format, params object[] args) { Log(string.Format(format, args)); }
-        public static void LogErrorFormat(string format, params object[] args) { LogError(string.Format(format, args)); }
     }
 
-    public enum RuntimePlatform { WindowsEditor = 7, Android = 11, IPhonePlayer = 8 }
     public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
 
     public static class Application
     {
         public static bool isEditor { get { return true; } }
-        public static bool isPlaying { get { return true; } }
-        public static RuntimePlatform platform { get { return RuntimePlatform.WindowsEditor; } }
         public static string persistentDataPath
         {
             get
@@ -554,15 +537,10 @@ namespace UnityEngine
             }
         }
         public static string streamingAssetsPath { get { return Path.Combine(EngineHost.Settings.GameFolder, "StreamingAssets"); } }
-        public static string dataPath { get { return EngineHost.Settings.GameFolder; } }
-        public static string version { get { return "1.0"; } }
-        public static int targetFrameRate = -1;
         public static NetworkReachability internetReachability
         {
             get { return EngineHost.Settings.InternetReachable ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable; }
         }
-        public static void Quit() { EngineHost.ApplicationQuit(); }
-        public static void OpenURL(string url) { Debug.Log("OpenURL " + url); }
     }
 
     public static class SleepTimeout
@@ -620,23 +598,12 @@ namespace UnityEngine
             Data.Remove(key);
             Save();
         }
-        public static void DeleteAll()
-        {
-            Data.Clear();
-            Save();
-        }
         public static void SetInt(string key, int value) { Set(key, value); }
-        public static void SetFloat(string key, float value) { Set(key, value); }
         public static void SetString(string key, string value) { Set(key, value); }
         public static int GetInt(string key, int defaultValue = 0)
         {
             object v;
             return Data.TryGetValue(key, out v) && (v is long || v is int) ? Convert.ToInt32(v) : defaultValue;
-        }
-        public static float GetFloat(string key, float defaultValue = 0)
-        {
-            object v;
-            return Data.TryGetValue(key, out v) && (v is double || v is float) ? Convert.ToSingle(v) : defaultValue;
         }
         public static string GetString(string key, string defaultValue = "")
         {

@@ -32,7 +32,6 @@ namespace UnityEngine
         public static implicit operator bool(Object o) { return !IsNull(o); }
 
         public static void Destroy(Object obj, float t = 0) { EngineHost.Destroy(obj, t); }
-        public static void DestroyImmediate(Object obj) { EngineHost.DestroyNow(obj); }
         public static void DontDestroyOnLoad(Object obj) { }
 
         public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original, null); }
@@ -73,8 +72,6 @@ namespace UnityEngine
         internal List<Component> mComponents = new List<Component>();
         [SerializeField] internal bool mActiveSelf = true;
         internal bool mIsAsset;
-        public string tag = "Untagged";
-        public int layer;
 
         public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, false) { }
@@ -108,7 +105,6 @@ namespace UnityEngine
                 return p == null || p.gameObject.activeInHierarchy;
             }
         }
-        public bool CompareTag(string t) { return tag == t; }
 
         public void SetActive(bool value)
         {
@@ -136,7 +132,6 @@ namespace UnityEngine
 
         public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
         public Component GetComponent(Type type) { return mComponents.FirstOrDefault(c => type.IsInstanceOfType(c) && !c.mDestroyed); }
-        public Component GetComponent(string type) { return mComponents.FirstOrDefault(c => c.GetType().Name == type && !c.mDestroyed); }
         public T[] GetComponents<T>() { return mComponents.Where(c => !c.mDestroyed).OfType<T>().ToArray(); }
         public T GetComponentInChildren<T>(bool includeInactive = false) { return GetComponentsInChildren<T>(includeInactive).FirstOrDefault(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
@@ -150,15 +145,6 @@ namespace UnityEngine
                 }
             });
             return list.ToArray();
-        }
-        public T GetComponentInParent<T>()
-        {
-            for (Transform t = transform; t != null; t = t.parent)
-            {
-                T c = t.gameObject.GetComponent<T>();
-                if (c != null) return c;
-            }
-            return default(T);
         }
 
         public static GameObject Find(string path)
@@ -185,14 +171,11 @@ namespace UnityEngine
         public GameObject gameObject { get { return mGameObject; } }
         public Transform transform { get { return mGameObject.transform; } }
         public override string name { get { return mGameObject.name; } set { mGameObject.name = value; } }
-        public string tag { get { return mGameObject.tag; } set { mGameObject.tag = value; } }
         public T GetComponent<T>() { return mGameObject.GetComponent<T>(); }
         public Component GetComponent(Type type) { return mGameObject.GetComponent(type); }
         public T[] GetComponents<T>() { return mGameObject.GetComponents<T>(); }
         public T GetComponentInChildren<T>(bool includeInactive = false) { return mGameObject.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return mGameObject.GetComponentsInChildren<T>(includeInactive); }
-        public T GetComponentInParent<T>() { return mGameObject.GetComponentInParent<T>(); }
-        public bool CompareTag(string t) { return mGameObject.CompareTag(t); }
     }
 
     public class Behaviour : Component
@@ -235,23 +218,10 @@ namespace UnityEngine
         public void StopCoroutine(Coroutine routine) { Coroutines.Stop(this, c => c == routine); }
         public void StopCoroutine(IEnumerator routine) { Coroutines.Stop(this, c => c.mRoutine == routine); }
         public void StopAllCoroutines() { Coroutines.Stop(this, c => true); }
-        public void Invoke(string methodName, float time) { StartCoroutine(InvokeLater(methodName, time)); }
-        IEnumerator InvokeLater(string methodName, float time)
-        {
-            yield return new WaitForSeconds(time);
-            EngineHost.Send(this, methodName);
-        }
-        public static void print(object message) { Debug.Log(message); }
     }
 
     [AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
     [AttributeUsage(AttributeTargets.Field)] public class HideInInspector : Attribute { }
     [AttributeUsage(AttributeTargets.Field)] public class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
-    [AttributeUsage(AttributeTargets.Field)] public class TooltipAttribute : Attribute { public TooltipAttribute(string tooltip) { } }
-    [AttributeUsage(AttributeTargets.Field)] public class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
-    [AttributeUsage(AttributeTargets.Field)] public class TextAreaAttribute : Attribute { }
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)] public class RequireComponent : Attribute { public RequireComponent(Type t) { } }
-    [AttributeUsage(AttributeTargets.Class)] public class DisallowMultipleComponent : Attribute { }
-    [AttributeUsage(AttributeTargets.Class)] public class ExecuteInEditMode : Attribute { }
-    [AttributeUsage(AttributeTargets.Class)] public class AddComponentMenu : Attribute { public AddComponentMenu(string menu) { } }
 }

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's 2D physics (Collider2D, BoxCollider2D, Rigidbody2D): plain working replacement,
+// Stand-in for the Unity engine's 2D physics (Collider2D, BoxCollider2D): plain working replacement,
 // called members only. Only triggers: each fixed step, two enabled box colliders on active objects whose world
 // rectangles start to overlap get OnTriggerEnter2D on both sides.
 using System.Collections.Generic;
@@ -37,16 +37,6 @@ namespace UnityEngine
                 return new Rect(Mathf.Min(a.x, b.x), Mathf.Min(a.y, b.y), Mathf.Abs(b.x - a.x), Mathf.Abs(b.y - a.y));
             }
         }
-    }
-
-    public enum RigidbodyType2D { Dynamic, Kinematic, Static }
-
-    public class Rigidbody2D : Component
-    {
-        public RigidbodyType2D bodyType;
-        public float gravityScale = 1;
-        public Vector2 velocity;
-        public bool simulated = true;
     }
 
     public static class Physics2D

@@ -20,7 +20,6 @@ namespace UnityEngine
             get { return mParent; }
             set { SetParent(value, true); }
         }
-        public Transform root { get { return mParent == null ? this : mParent.root; } }
         public int childCount { get { return mChildren.Count; } }
         public Transform GetChild(int index) { return mChildren[index]; }
         public IEnumerator GetEnumerator() { return mChildren.ToArray().GetEnumerator(); }
@@ -34,7 +33,6 @@ namespace UnityEngine
             get { return mParent == null ? m_LocalRotation : mParent.rotation * m_LocalRotation; }
             set { m_LocalRotation = mParent == null ? value : mParent.rotation.Inverse() * value; }
         }
-        public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
         public Vector3 lossyScale { get { return mParent == null ? m_LocalScale : Vector3.Scale(mParent.lossyScale, m_LocalScale); } }
         public Vector3 position
         {
@@ -42,8 +40,6 @@ namespace UnityEngine
             set { localPosition = mParent == null ? value : mParent.InverseTransformPoint(value); }
         }
         public Vector3 right { get { return rotation * Vector3.right; } }
-        public Vector3 up { get { return rotation * Vector3.up; } }
-        public Vector3 forward { get { return rotation * Vector3.forward; } }
 
         public Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
         public Vector3 InverseTransformPoint(Vector3 p)
@@ -52,9 +48,6 @@ namespace UnityEngine
             Vector3 v = rotation.Inverse() * (p - position);
             return new Vector3(s.x == 0 ? 0 : v.x / s.x, s.y == 0 ? 0 : v.y / s.y, s.z == 0 ? 0 : v.z / s.z);
         }
-        public void Translate(Vector3 v) { position += v; }
-        public void Rotate(Vector3 euler) { m_LocalRotation = m_LocalRotation * Quaternion.Euler(euler); }
-        public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
 
         public void SetParent(Transform p) { SetParent(p, true); }
         public void SetParent(Transform p, bool worldPositionStays)
@@ -95,16 +88,6 @@ namespace UnityEngine
             }
             return t;
         }
-        public Transform FindChild(string path) { return Find(path); }
-        public bool IsChildOf(Transform p)
-        {
-            for (Transform t = this; t != null; t = t.mParent)
-            {
-                if (t == p) return true;
-            }
-            return false;
-        }
-        public int GetSiblingIndex() { return mParent == null ? 0 : mParent.mChildren.IndexOf(this); }
         public void SetSiblingIndex(int i)
         {
             if (mParent == null) return;
@@ -112,7 +95,6 @@ namespace UnityEngine
             mParent.mChildren.Insert(Math.Max(0, Math.Min(i, mParent.mChildren.Count)), this);
         }
         public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
-        public void SetAsFirstSibling() { SetSiblingIndex(0); }
 
         internal void Walk(Action<Transform> action)
         {
@@ -227,15 +209,6 @@ namespace UnityEngine
         {
             worldPoint = new Vector3(screenPoint.x, screenPoint.y, rect.position.z);
             return true;
-        }
-        public static bool ScreenPointToLocalPointInRectangle(RectTransform rect, Vector2 screenPoint, Camera cam, out Vector2 localPoint)
-        {
-            localPoint = rect.InverseTransformPoint(screenPoint);
-            return true;
-        }
-        public static bool RectangleContainsScreenPoint(RectTransform rect, Vector2 screenPoint)
-        {
-            return rect.rect.Contains(rect.InverseTransformPoint(screenPoint));
         }
 
         public static Bounds CalculateRelativeRectTransformBounds(Transform root, Transform child)
