@@ -15,7 +15,7 @@ public class AtlasManager : QFramework.Singleton<AtlasManager>
     public Sprite FnGetSprite(string atlasName, string spriteName)
     {
         Atlas atlas;
-        if (!mAtlasDic.TryGetValue(atlasName, out atlas) || atlas == null)
+        if (!mAtlasDic.TryGetValue(atlasName, out atlas))
         {
             GameObject go = Resources.Load<GameObject>(atlasName);
             atlas = go == null ? null : go.GetComponent<Atlas>();

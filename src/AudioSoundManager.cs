@@ -48,7 +48,6 @@ public class AudioSoundManager : MonoBehaviour
             mEffectDic.Add(name, source);
         }
         source.loop = isLoop;
-        source.mute = false;
         source.Play();
     }
 

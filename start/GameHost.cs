@@ -91,7 +91,7 @@ public class GameHost
         return n <= found.Length ? found[n - 1] : null;
     }
 
-    /// <summary>Every active object that shows something, by path, with its text, sprite and toggle state.</summary>
+    /// <summary>Every active object that shows something, by path, with its text, sprite, toggle state and whether it takes a tap.</summary>
     public static string Screen()
     {
         StringBuilder sb = new StringBuilder();
@@ -104,7 +104,7 @@ public class GameHost
             if (image != null && image.enabled && image.sprite != null) parts.Add("[" + image.sprite.name + "]");
             Toggle toggle = g.GetComponent<Toggle>();
             if (toggle != null) parts.Add(toggle.isOn ? "(on)" : "(off)");
-            if (g.GetComponent<Button>() != null) parts.Add("<button>");
+            if (g.GetComponent<IPointerClickHandler>() != null) parts.Add("<tap>");
             if (parts.Count > 0) sb.AppendLine(PathOf(g.transform) + "  " + string.Join(" ", parts));
         }
         return sb.ToString().TrimEnd('\n');

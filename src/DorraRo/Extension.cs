@@ -109,10 +109,7 @@ namespace DorraRo.Extension
 
         public static void DestroyGameObjAfterDelay(this Component self, float delay)
         {
-            if (self != null)
-            {
-                UnityEngine.Object.Destroy(self.gameObject, delay);
-            }
+            UnityEngine.Object.Destroy(self.gameObject, delay);
         }
 
         public static void SetAlpha(this Graphic self, float alpha)
@@ -138,11 +135,11 @@ namespace DorraRo.Extension
         #region Collection
 
         /// <summary>
-        /// 随机取一个元素，空列表返回默认值
+        /// 随机取一个元素
         /// </summary>
         public static T GetRandomData<T>(this IList<T> list)
         {
-            return list == null || list.Count == 0 ? default(T) : list[UnityEngine.Random.Range(0, list.Count)];
+            return list[UnityEngine.Random.Range(0, list.Count)];
         }
 
         public static void ForEach<K, V>(this Dictionary<K, V> dic, Action<K, V> action)

@@ -11,15 +11,14 @@ namespace DG.Tweening
 
     public enum Ease { Linear, OutQuad, OutBack }
 
-    public enum LoopType { Restart, Yoyo }
+    public enum LoopType { Yoyo }
 
-    /// <summary>A tween from the value at its first step to an end value, eased, looped.</summary>
+    /// <summary>A tween from the value at its first step to an end value, eased, looped (every other loop backwards).</summary>
     public class Tweener
     {
         internal object target;
         internal float duration, elapsed;
         internal int loops = 1;
-        internal LoopType loopType;
         internal Ease ease = Ease.OutQuad;
         internal TweenCallback onComplete;
         internal Action begin;
@@ -43,7 +42,7 @@ namespace DG.Tweening
         void Finish()
         {
             Begin();
-            apply(Eval(loops > 0 && loopType == LoopType.Yoyo && loops % 2 == 0 ? 0 : 1));
+            apply(Eval(loops > 0 && loops % 2 == 0 ? 0 : 1));
             if (onComplete != null) onComplete();
         }
 
@@ -75,7 +74,7 @@ namespace DG.Tweening
             }
             int loop = (int)(elapsed / duration);
             float t = elapsed / duration - loop;
-            apply(Eval(loopType == LoopType.Yoyo && loop % 2 == 1 ? 1 - t : t));
+            apply(Eval(loop % 2 == 1 ? 1 - t : t));
         }
     }
 
@@ -125,12 +124,27 @@ namespace DG.Tweening
 
     public static class ShortcutExtensions
     {
-        static Vector3 Lerp(Vector3 a, Vector3 b, float t) { return a + (b - a) * t; }
+        static Tweener To(Object target, float duration, Func<Vector3> get, Action<Vector3> set, Vector3 endValue)
+        {
+            Vector3 from = Vector3.zero;
+            return TweenRunner.Add(target, duration, () => from = get(), t => set(from + (endValue - from) * t));
+        }
+
+        /// <summary>Tweens only y; the other parts are read afresh each step.</summary>
+        static Tweener ToY(Object target, float duration, Func<Vector3> get, Action<Vector3> set, float endValue)
+        {
+            float from = 0;
+            return TweenRunner.Add(target, duration, () => from = get().y, t =>
+            {
+                Vector3 p = get();
+                p.y = from + (endValue - from) * t;
+                set(p);
+            });
+        }
 
         public static Tweener DOScale(this Transform target, Vector3 endValue, float duration)
         {
-            Vector3 from = Vector3.zero;
-            return TweenRunner.Add(target, duration, () => from = target.localScale, t => target.localScale = Lerp(from, endValue, t));
+            return To(target, duration, () => target.localScale, v => target.localScale = v, endValue);
         }
 
         public static Tweener DOScale(this Transform target, float endValue, float duration)
@@ -140,42 +154,27 @@ namespace DG.Tweening
 
         public static Tweener DOMove(this Transform target, Vector3 endValue, float duration)
         {
-            Vector3 from = Vector3.zero;
-            return TweenRunner.Add(target, duration, () => from = target.position, t => target.position = Lerp(from, endValue, t));
+            return To(target, duration, () => target.position, v => target.position = v, endValue);
         }
 
         public static Tweener DOLocalMove(this Transform target, Vector3 endValue, float duration)
         {
-            Vector3 from = Vector3.zero;
-            return TweenRunner.Add(target, duration, () => from = target.localPosition, t => target.localPosition = Lerp(from, endValue, t));
+            return To(target, duration, () => target.localPosition, v => target.localPosition = v, endValue);
         }
 
         public static Tweener DOLocalMoveY(this Transform target, float endValue, float duration)
         {
-            float from = 0;
-            return TweenRunner.Add(target, duration, () => from = target.localPosition.y, t =>
-            {
-                Vector3 p = target.localPosition;
-                p.y = from + (endValue - from) * t;
-                target.localPosition = p;
-            });
+            return ToY(target, duration, () => target.localPosition, v => target.localPosition = v, endValue);
         }
 
         public static Tweener DOAnchorPos(this RectTransform target, Vector2 endValue, float duration)
         {
-            Vector2 from = Vector2.zero;
-            return TweenRunner.Add(target, duration, () => from = target.anchoredPosition, t => target.anchoredPosition = Lerp(from, endValue, t));
+            return To(target, duration, () => target.anchoredPosition, v => target.anchoredPosition = v, endValue);
         }
 
         public static Tweener DOAnchorPosY(this RectTransform target, float endValue, float duration)
         {
-            float from = 0;
-            return TweenRunner.Add(target, duration, () => from = target.anchoredPosition.y, t =>
-            {
-                Vector2 p = target.anchoredPosition;
-                p.y = from + (endValue - from) * t;
-                target.anchoredPosition = p;
-            });
+            return ToY(target, duration, () => target.anchoredPosition, v => target.anchoredPosition = v, endValue);
         }
 
         public static Tweener DOColor(this Graphic target, Color endValue, float duration)
@@ -191,23 +190,22 @@ namespace DG.Tweening
 
     public static class TweenSettingsExtensions
     {
-        public static T OnComplete<T>(this T t, TweenCallback action) where T : Tweener
+        public static Tweener OnComplete(this Tweener t, TweenCallback action)
         {
             t.onComplete = action;
             return t;
         }
 
-        public static T SetEase<T>(this T t, Ease ease) where T : Tweener
+        public static Tweener SetEase(this Tweener t, Ease ease)
         {
             t.ease = ease;
             return t;
         }
 
-        /// <summary>loops -1 repeats for ever.</summary>
-        public static T SetLoops<T>(this T t, int loops, LoopType loopType) where T : Tweener
+        /// <summary>loops -1 repeats for ever; Yoyo is the only loop type.</summary>
+        public static Tweener SetLoops(this Tweener t, int loops, LoopType loopType)
         {
             t.loops = loops == 0 ? 1 : loops;
-            t.loopType = loopType;
             return t;
         }
     }

@@ -10,7 +10,6 @@ namespace QFramework
     /// <summary>A loaded (or failed) asset of an async load.</summary>
     public interface IRes
     {
-        string AssetName { get; }
         Object Asset { get; }
     }
 
@@ -53,7 +52,7 @@ namespace QFramework
     {
         class Res : IRes
         {
-            public string AssetName { get; set; }
+            public string Name;
             public Object Asset { get; set; }
             public Action<bool, IRes> Listener;
         }
@@ -83,7 +82,7 @@ namespace QFramework
         /// <summary>Queues an asset for LoadAsync; the listener hears whether it loaded.</summary>
         public void Add2Load(string assetName, Action<bool, IRes> listener = null, bool lastOrder = true)
         {
-            Res res = new Res { AssetName = assetName, Listener = listener };
+            Res res = new Res { Name = assetName, Listener = listener };
             if (lastOrder) mQueue.Add(res);
             else mQueue.Insert(0, res);
         }
@@ -94,7 +93,7 @@ namespace QFramework
         }
 
         /// <summary>Loads the queue one asset per frame, then calls onAllLoaded.</summary>
-        public void LoadAsync(Action onAllLoaded = null)
+        public void LoadAsync(Action onAllLoaded)
         {
             Res[] queue = mQueue.ToArray();
             mQueue.Clear();
@@ -106,7 +105,7 @@ namespace QFramework
             foreach (Res res in queue)
             {
                 yield return null;
-                res.Asset = Load(res.AssetName, typeof(Object));
+                res.Asset = Load(res.Name, typeof(Object));
                 if (res.Listener != null) res.Listener(res.Asset != null, res);
             }
             if (onAllLoaded != null) onAllLoaded();
@@ -121,12 +120,11 @@ namespace QFramework
         }
     }
 
-    /// <summary>Whether resources come from the shipped StreamingAssets (true) or the downloaded copy; kept across runs.</summary>
+    /// <summary>Whether resources come from the shipped StreamingAssets (true) or the downloaded copy; kept across runs (the game only sets it).</summary>
     public static class ResKit
     {
         public static bool LoadResFromStreammingAssetsPath
         {
-            get { return PlayerPrefs.GetInt("QFramework.ResKit.LoadResFromStreammingAssetsPath", 1) == 1; }
             set { PlayerPrefs.SetInt("QFramework.ResKit.LoadResFromStreammingAssetsPath", value ? 1 : 0); PlayerPrefs.Save(); }
         }
     }

@@ -175,7 +175,7 @@ namespace QFramework
             return (T)Open(typeof(T).Name, typeof(T), level, uiData);
         }
 
-        public UIPanel OpenUI(string name, UILevel level = UILevel.Common, IUIData uiData = null)
+        public UIPanel OpenUI(string name, UILevel level, IUIData uiData)
         {
             return Open(name, null, level, uiData);
         }
@@ -262,7 +262,7 @@ namespace QFramework
             return UIManager.Instance.OpenUI<T>(canvasLevel, uiData);
         }
 
-        public static UIPanel OpenPanel(string panelName, UILevel canvasLevel = UILevel.Common, IUIData uiData = null)
+        public static UIPanel OpenPanel(string panelName, UILevel canvasLevel, IUIData uiData = null)
         {
             return UIManager.Instance.OpenUI(panelName, canvasLevel, uiData);
         }

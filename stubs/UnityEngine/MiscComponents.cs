@@ -12,8 +12,6 @@ namespace UnityEngine
         [SerializeField] AudioClip m_Clip;
         [SerializeField] bool m_Loop, m_Mute;
         float mTime;
-        /// <summary>Stand-in record: every clip that started playing, in order.</summary>
-        [NonSerialized] public List<AudioClip> played = new List<AudioClip>();
         public AudioClip clip { get { return m_Clip; } set { m_Clip = value; } }
         public bool loop { get { return m_Loop; } set { m_Loop = value; } }
         public bool mute { get { return m_Mute; } set { m_Mute = value; } }
@@ -25,7 +23,6 @@ namespace UnityEngine
             if (!isActiveAndEnabled) Debug.LogWarning("Can not play a disabled audio source");
             mTime = 0;
             isPlaying = m_Clip != null && isActiveAndEnabled;
-            if (isPlaying) played.Add(m_Clip);
         }
         public void Stop() { isPlaying = false; }
         void OnDisable() { Stop(); }
@@ -40,19 +37,16 @@ namespace UnityEngine
         }
     }
 
-    public enum AnimatorCullingMode { AlwaysAnimate, CullUpdateTransforms, CullCompletely }
+    public enum AnimatorCullingMode { AlwaysAnimate, CullCompletely = 2 }
 
-    public class RuntimeAnimatorController : Object
-    {
-        protected RuntimeAnimatorController() { }
-    }
+    public abstract class RuntimeAnimatorController : Object { }
 
-    /// <summary>Plays nothing; controller, culling mode and enabled are kept as set.</summary>
+    /// <summary>Plays nothing; culling mode and enabled are kept as set. No controller is ever set here (nothing
+    /// sets one), so runtimeAnimatorController is null, as for an Animator without one.</summary>
     public class Animator : Behaviour
     {
-        [SerializeField] RuntimeAnimatorController m_Controller;
         [SerializeField] AnimatorCullingMode m_CullingMode;
-        public RuntimeAnimatorController runtimeAnimatorController { get { return m_Controller; } set { m_Controller = value; } }
+        public RuntimeAnimatorController runtimeAnimatorController { get; }
         public AnimatorCullingMode cullingMode { get { return m_CullingMode; } set { m_CullingMode = value; } }
     }
 
@@ -71,7 +65,7 @@ namespace UnityEngine
         public struct MinMaxGradient
         {
             public MinMaxGradient(Color color) { this.color = color; }
-            public Color color { get; set; }
+            public Color color { get; }
         }
     }
 
@@ -89,7 +83,6 @@ namespace UnityEngine
         public ReflectionProbeUsage reflectionProbeUsage { get { return m_ReflectionProbeUsage; } set { m_ReflectionProbeUsage = value; } }
         /// <summary>Set by StaticBatchingUtility.Combine.</summary>
         public bool isPartOfStaticBatch { get; internal set; }
-        public Transform staticBatchRootTransform { get; set; }
     }
 
     public class MeshRenderer : Renderer { }
@@ -97,15 +90,13 @@ namespace UnityEngine
 
     public static class StaticBatchingUtility
     {
-        /// <summary>Marks the renderer of each object as batched under the root (nothing is merged).</summary>
+        /// <summary>Marks the renderer of each object as batched (nothing is merged).</summary>
         public static void Combine(GameObject[] gos, GameObject staticBatchRoot)
         {
             foreach (GameObject go in gos)
             {
                 Renderer r = go.GetComponent<Renderer>();
-                if (r == null) continue;
-                r.isPartOfStaticBatch = true;
-                r.staticBatchRootTransform = staticBatchRoot == null ? null : staticBatchRoot.transform;
+                if (r != null) r.isPartOfStaticBatch = true;
             }
         }
     }
@@ -119,9 +110,9 @@ namespace UnityEngine
 
 namespace UnityEngine.Rendering
 {
-    public enum ShadowCastingMode { Off, On, TwoSided, ShadowsOnly }
-    public enum LightProbeUsage { Off, BlendProbes, UseProxyVolume, CustomProvided = 4 }
-    public enum ReflectionProbeUsage { Off, BlendProbes, BlendProbesAndSkybox, Simple }
+    public enum ShadowCastingMode { Off, On }
+    public enum LightProbeUsage { Off, BlendProbes }
+    public enum ReflectionProbeUsage { Off, BlendProbes }
 }
 
 namespace UnityEngine.AI

@@ -19,7 +19,7 @@ namespace UnityEngine
     {
         byte[] mBytes;
         AssetBundle mBundle;
-        public WWW(string url)
+        WWW(string url)
         {
             string e;
             long code;
@@ -74,10 +74,10 @@ namespace UnityEngine.Networking
         string mUrl;
         WWWForm mForm;
         public UnityWebRequest(string url) { mUrl = url; }
-        public static UnityWebRequest Get(string uri) { return new UnityWebRequest(uri) { downloadHandler = new DownloadHandlerBuffer() }; }
+        public static UnityWebRequest Get(string uri) { return new UnityWebRequest(uri) { downloadHandler = new DownloadHandler() }; }
         public static UnityWebRequest Post(string uri, WWWForm formData)
         {
-            return new UnityWebRequest(uri) { mForm = formData, downloadHandler = new DownloadHandlerBuffer() };
+            return new UnityWebRequest(uri) { mForm = formData, downloadHandler = new DownloadHandler() };
         }
         public DownloadHandler downloadHandler { get; set; }
         public bool isDone { get; private set; }
@@ -117,8 +117,6 @@ namespace UnityEngine.Networking
         public byte[] data { get { return mData; } }
         public string text { get { return mData == null ? null : Encoding.UTF8.GetString(mData); } }
     }
-
-    public sealed class DownloadHandlerBuffer : DownloadHandler { }
 
     /// <summary>Writes the body to the file (folders made as needed); data and text stay null.</summary>
     public sealed class DownloadHandlerFile : DownloadHandler

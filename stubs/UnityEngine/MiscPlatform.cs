@@ -5,16 +5,13 @@ namespace UnityEngine
 {
     public class AndroidJavaObject
     {
-        /// <summary>Stand-in record: the Java class asked for.</summary>
-        public readonly string className;
-        public AndroidJavaObject(string className, params object[] args) { this.className = className; }
         public void Call(string methodName, params object[] args) { }
         public FieldType GetStatic<FieldType>(string fieldName) { return default(FieldType); }
     }
 
     public class AndroidJavaClass : AndroidJavaObject
     {
-        public AndroidJavaClass(string className) : base(className) { }
+        public AndroidJavaClass(string className) { }
     }
 
     public static class Input

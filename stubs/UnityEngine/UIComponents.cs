@@ -19,38 +19,32 @@ namespace UnityEngine
 
 namespace UnityEngine.UI
 {
-    public enum CanvasUpdate { Prelayout, Layout, PostLayout, PreRender, LatePreRender, MaxUpdateValue }
+    public enum CanvasUpdate { PreRender = 3 }
 
     public abstract class Graphic : UIBehaviour
     {
         static Material sDefault;
-        [SerializeField] protected Material m_Material;
+        [SerializeField] Material m_Material;
         [SerializeField] Color m_Color = Color.white;
         [SerializeField] bool m_RaycastTarget = true;
         public virtual Color color { get { return m_Color; } set { m_Color = value; } }
         public virtual bool raycastTarget { get { return m_RaycastTarget; } set { m_RaycastTarget = value; } }
         public RectTransform rectTransform { get { return transform as RectTransform; } }
-        public virtual Material defaultMaterial
+        /// <summary>Unset: the shared default UI material.</summary>
+        public virtual Material material
         {
             get
             {
+                if (m_Material != null) return m_Material;
                 if (sDefault == null) sDefault = new Material(Shader.Find("UI/Default")) { name = "Default UI Material" };
                 return sDefault;
             }
+            set { m_Material = value; }
         }
-        public virtual Material material { get { return m_Material != null ? m_Material : defaultMaterial; } set { m_Material = value; } }
         public virtual void Rebuild(CanvasUpdate update) { }
-        /// <summary>Size-relevant state changed: a ContentSizeFitter on the object refits.</summary>
-        public virtual void SetLayoutDirty()
-        {
-            ContentSizeFitter f = GetComponent<ContentSizeFitter>();
-            if (f != null) f.Fit();
-        }
     }
 
-    public abstract class MaskableGraphic : Graphic { }
-
-    public class Image : MaskableGraphic, ICanvasRaycastFilter
+    public class Image : Graphic, ICanvasRaycastFilter
     {
         [SerializeField] Sprite m_Sprite;
         public Sprite sprite { get { return m_Sprite; } set { m_Sprite = value; } }
@@ -66,14 +60,19 @@ namespace UnityEngine.UI
     }
 
     /// <summary>Measured, not rendered: a CJK or full-width char is fontSize wide, any other 0.6 fontSize; a line
-    /// is fontSize * lineSpacing high.</summary>
-    public class Text : MaskableGraphic
+    /// is fontSize high.</summary>
+    public class Text : Graphic
     {
         [SerializeField] string m_Text = "";
         [SerializeField] int m_FontSize = 14;
-        [SerializeField] float m_LineSpacing = 1;
         public virtual string text { get { return m_Text; } set { m_Text = value ?? ""; SetLayoutDirty(); } }
         public int fontSize { get { return m_FontSize; } set { m_FontSize = value; SetLayoutDirty(); } }
+        // Size-relevant state changed: a ContentSizeFitter on the object refits.
+        void SetLayoutDirty()
+        {
+            ContentSizeFitter f = GetComponent<ContentSizeFitter>();
+            if (f != null) f.Fit();
+        }
         string[] Lines { get { return (m_Text ?? "").Split('\n'); } }
         float Width(string line)
         {
@@ -98,35 +97,19 @@ namespace UnityEngine.UI
                 float max = rectTransform == null ? 0 : rectTransform.rect.width;
                 int n = 0;
                 foreach (string l in Lines) n += max > 0 ? Mathf.Max(1, Mathf.CeilToInt(Width(l) / max - 1e-4f)) : 1;
-                return n * m_FontSize * m_LineSpacing;
+                return n * m_FontSize;
             }
         }
         public virtual float flexibleHeight { get { return -1; } }
     }
 
-    public class Selectable : UIBehaviour
-    {
-        [SerializeField] bool m_Interactable = true;
-        public virtual bool IsInteractable() { return m_Interactable; }
-        protected bool Clickable(PointerEventData e) { return e.button == PointerEventData.InputButton.Left && IsActive() && IsInteractable(); }
-    }
+    public class Button : UIBehaviour { }
 
-    public class Button : Selectable, IPointerClickHandler
+    public class Toggle : UIBehaviour, IPointerClickHandler
     {
-        public class ButtonClickedEvent : UnityEvent { }
-        public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
-        public virtual void OnPointerClick(PointerEventData eventData)
-        {
-            if (Clickable(eventData)) onClick.Invoke();
-        }
-    }
-
-    public class Toggle : Selectable, IPointerClickHandler
-    {
-        public class ToggleEvent : UnityEvent<bool> { }
         [SerializeField] bool m_IsOn;
         public Graphic graphic;
-        public ToggleEvent onValueChanged = new ToggleEvent();
+        public UnityEvent<bool> onValueChanged = new UnityEvent<bool>();
         /// <summary>Setting a new value shows or hides the graphic and fires onValueChanged; the same value does nothing.</summary>
         public bool isOn
         {
@@ -144,14 +127,14 @@ namespace UnityEngine.UI
         {
             if (graphic != null) graphic.enabled = m_IsOn;
         }
-        protected override void OnEnable() { PlayEffect(); }
+        void OnEnable() { PlayEffect(); }
         public virtual void OnPointerClick(PointerEventData eventData)
         {
-            if (Clickable(eventData)) isOn = !isOn;
+            if (isActiveAndEnabled) isOn = !isOn;
         }
     }
 
-    public class Dropdown : Selectable { }
+    public class Dropdown : UIBehaviour { }
 
     public class GraphicRaycaster : UIBehaviour { }
 
@@ -160,19 +143,19 @@ namespace UnityEngine.UI
     public class ScrollRect : UIBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandler
     {
         [SerializeField] RectTransform m_Content;
-        [SerializeField] bool m_Horizontal = true, m_Vertical = true, m_Inertia = true;
+        [SerializeField] bool m_Horizontal = true, m_Vertical = true;
         [SerializeField] float m_DecelerationRate = 0.135f;
         Vector2 mVelocity, mCursor, mStart, mPrev;
         bool mDragging;
         public RectTransform content { get { return m_Content; } set { m_Content = value; } }
         public bool horizontal { get { return m_Horizontal; } set { m_Horizontal = value; } }
         public bool vertical { get { return m_Vertical; } set { m_Vertical = value; } }
-        public Vector2 velocity { get { return mVelocity; } set { mVelocity = value; } }
+        public Vector2 velocity { get { return mVelocity; } }
         public virtual void StopMovement() { mVelocity = Vector2.zero; }
-        bool Takes(PointerEventData e) { return e.button == PointerEventData.InputButton.Left && IsActive() && m_Content != null; }
+        bool Takes() { return isActiveAndEnabled && m_Content != null; }
         public virtual void OnBeginDrag(PointerEventData eventData)
         {
-            if (!Takes(eventData)) return;
+            if (!Takes()) return;
             mVelocity = Vector2.zero;
             mCursor = eventData.position;
             mStart = m_Content.anchoredPosition;
@@ -180,12 +163,9 @@ namespace UnityEngine.UI
         }
         public virtual void OnDrag(PointerEventData eventData)
         {
-            if (mDragging && Takes(eventData)) SetPosition(mStart + eventData.position - mCursor);
+            if (mDragging && Takes()) SetPosition(mStart + eventData.position - mCursor);
         }
-        public virtual void OnEndDrag(PointerEventData eventData)
-        {
-            if (eventData.button == PointerEventData.InputButton.Left) mDragging = false;
-        }
+        public virtual void OnEndDrag(PointerEventData eventData) { mDragging = false; }
         void SetPosition(Vector2 p)
         {
             Vector2 a = m_Content.anchoredPosition;
@@ -198,17 +178,17 @@ namespace UnityEngine.UI
             v *= Mathf.Pow(m_DecelerationRate, dt);
             return Mathf.Abs(v) < 1 ? 0 : v;
         }
-        protected virtual void LateUpdate()
+        void LateUpdate()
         {
             float dt = Time.unscaledDeltaTime;
             if (m_Content == null || dt <= 0) return;
-            if (mDragging && m_Inertia)
+            if (mDragging)
             {
                 mVelocity += ((m_Content.anchoredPosition - mPrev) / dt - mVelocity) * Mathf.Min(1, dt * 10);
             }
-            else if (!mDragging && mVelocity != Vector2.zero)
+            else if (mVelocity != Vector2.zero)
             {
-                mVelocity = m_Inertia ? new Vector2(Slow(mVelocity.x, dt), Slow(mVelocity.y, dt)) : Vector2.zero;
+                mVelocity = new Vector2(Slow(mVelocity.x, dt), Slow(mVelocity.y, dt));
                 SetPosition(m_Content.anchoredPosition + mVelocity * dt);
             }
             mPrev = m_Content.anchoredPosition;
@@ -223,7 +203,7 @@ namespace UnityEngine.UI
         [SerializeField] FitMode m_HorizontalFit, m_VerticalFit;
         public FitMode horizontalFit { get { return m_HorizontalFit; } set { m_HorizontalFit = value; Fit(); } }
         public FitMode verticalFit { get { return m_VerticalFit; } set { m_VerticalFit = value; Fit(); } }
-        protected override void OnEnable() { Fit(); }
+        void OnEnable() { Fit(); }
         internal void Fit()
         {
             RectTransform rt = transform as RectTransform;

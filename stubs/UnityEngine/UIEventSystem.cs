@@ -5,27 +5,12 @@ using System.Collections.Generic;
 
 namespace UnityEngine.Events
 {
-    public delegate void UnityAction();
     public delegate void UnityAction<T0>(T0 arg0);
-
-    public class UnityEvent
-    {
-        List<UnityAction> mCalls = new List<UnityAction>();
-        public void AddListener(UnityAction call) { mCalls.Add(call); }
-        public void RemoveListener(UnityAction call) { mCalls.Remove(call); }
-        public void RemoveAllListeners() { mCalls.Clear(); }
-        public void Invoke()
-        {
-            foreach (UnityAction c in mCalls.ToArray()) c();
-        }
-    }
 
     public class UnityEvent<T0>
     {
         List<UnityAction<T0>> mCalls = new List<UnityAction<T0>>();
         public void AddListener(UnityAction<T0> call) { mCalls.Add(call); }
-        public void RemoveListener(UnityAction<T0> call) { mCalls.Remove(call); }
-        public void RemoveAllListeners() { mCalls.Clear(); }
         public void Invoke(T0 arg0)
         {
             foreach (UnityAction<T0> c in mCalls.ToArray()) c(arg0);
@@ -35,13 +20,7 @@ namespace UnityEngine.Events
 
 namespace UnityEngine.EventSystems
 {
-    public abstract class UIBehaviour : MonoBehaviour
-    {
-        protected virtual void OnEnable() { }
-        public virtual bool IsActive() { return isActiveAndEnabled; }
-    }
-
-    public class BaseEventData { }
+    public abstract class UIBehaviour : MonoBehaviour { }
 
     public struct RaycastResult
     {
@@ -49,28 +28,24 @@ namespace UnityEngine.EventSystems
         public Vector2 screenPosition;
     }
 
-    public class PointerEventData : BaseEventData
+    /// <summary>Always the left button.</summary>
+    public class PointerEventData
     {
-        public enum InputButton { Left, Right, Middle }
-        public Vector2 position, delta, pressPosition;
+        public Vector2 position;
         public RaycastResult pointerCurrentRaycast, pointerPressRaycast;
-        public GameObject pointerEnter, pointerPress, pointerDrag;
+        public GameObject pointerPress, pointerDrag;
         public bool eligibleForClick, dragging;
-        public int pointerId;
-        public InputButton button;
         // Screen-space overlay: no camera.
         public Camera enterEventCamera { get { return null; } }
     }
 
-    public interface IEventSystemHandler { }
-    public interface IPointerEnterHandler : IEventSystemHandler { void OnPointerEnter(PointerEventData eventData); }
-    public interface IPointerExitHandler : IEventSystemHandler { void OnPointerExit(PointerEventData eventData); }
-    public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
-    public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
-    public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
-    public interface IBeginDragHandler : IEventSystemHandler { void OnBeginDrag(PointerEventData eventData); }
-    public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
-    public interface IEndDragHandler : IEventSystemHandler { void OnEndDrag(PointerEventData eventData); }
+    public interface IPointerEnterHandler { void OnPointerEnter(PointerEventData eventData); }
+    public interface IPointerDownHandler { void OnPointerDown(PointerEventData eventData); }
+    public interface IPointerUpHandler { void OnPointerUp(PointerEventData eventData); }
+    public interface IPointerClickHandler { void OnPointerClick(PointerEventData eventData); }
+    public interface IBeginDragHandler { void OnBeginDrag(PointerEventData eventData); }
+    public interface IDragHandler { void OnDrag(PointerEventData eventData); }
+    public interface IEndDragHandler { void OnEndDrag(PointerEventData eventData); }
 
     /// <summary>
     /// The host's pointer (one touch), sending events the way the engine's input module does. The pointer is over the
@@ -82,17 +57,18 @@ namespace UnityEngine.EventSystems
     /// </summary>
     public static class InputDriver
     {
-        /// <summary>Enter, down, up, click (exit). True if a click handler got the click.</summary>
+        /// <summary>Enter, down, up, click. True if a click handler got the click.</summary>
         public static bool Tap(GameObject go)
         {
             PointerEventData e = Press(go);
             return e != null && Release(go, e);
         }
 
-        /// <summary>Down, a frame, begin-drag, then `steps` drags each moving by delta/steps with a frame after
-        /// each, end-drag, up (click if still eligible). True if a drag handler took the drag.</summary>
-        public static bool Drag(GameObject go, Vector2 delta, int steps = 5)
+        /// <summary>Down, a frame, begin-drag, then 5 drags each moving by delta/5 with a frame after each,
+        /// end-drag, up (click if still eligible). True if a drag handler took the drag.</summary>
+        public static bool Drag(GameObject go, Vector2 delta)
         {
+            const int steps = 5;
             PointerEventData e = Press(go);
             if (e == null) return false;
             EngineHost.Frame();
@@ -108,16 +84,13 @@ namespace UnityEngine.EventSystems
                     e.pointerPress = null;
                 }
             }
-            steps = Math.Max(1, steps);
             for (int i = 0; i < steps; i++)
             {
-                e.delta = delta / steps;
-                e.position += e.delta;
+                e.position += delta / steps;
                 e.pointerCurrentRaycast = new RaycastResult { gameObject = go, screenPosition = e.position };
                 if (drag) Exec<IDragHandler>(e.pointerDrag, h => h.OnDrag(e));
                 EngineHost.Frame();
             }
-            e.delta = Vector2.zero;
             Release(go, e);
             return drag;
         }
@@ -145,9 +118,8 @@ namespace UnityEngine.EventSystems
                 if (f != null && Live(c) && !f.IsRaycastLocationValid(p, null)) hit = false;
             }
             if (!hit) return null;
-            PointerEventData e = new PointerEventData { position = p, pressPosition = p, eligibleForClick = true };
+            PointerEventData e = new PointerEventData { position = p, eligibleForClick = true };
             e.pointerCurrentRaycast = e.pointerPressRaycast = new RaycastResult { gameObject = go, screenPosition = p };
-            e.pointerEnter = go;
             for (Transform t = go.transform; t != null; t = t.parent) Exec<IPointerEnterHandler>(t.gameObject, h => h.OnPointerEnter(e));
             e.pointerPress = Handler<IPointerDownHandler>(go);
             if (e.pointerPress != null) Exec<IPointerDownHandler>(e.pointerPress, h => h.OnPointerDown(e));
@@ -164,8 +136,6 @@ namespace UnityEngine.EventSystems
                 && Exec<IPointerClickHandler>(e.pointerPress, h => h.OnPointerClick(e));
             e.pointerPress = e.pointerDrag = null;
             e.dragging = false;
-            for (Transform t = go.transform; t != null; t = t.parent) Exec<IPointerExitHandler>(t.gameObject, h => h.OnPointerExit(e));
-            e.pointerEnter = null;
             return click;
         }
 

@@ -53,15 +53,8 @@ namespace DorraRo.AreaGame
 
             public AGStarBase Allocate()
             {
-                AGStarBase star = null;
-                while (star == null && mFree.Count > 0)
-                {
-                    star = mFree.Pop();
-                }
-                if (star == null)
-                {
-                    star = Object.Instantiate(mTemplate, mTemplate.transform.parent).GetComponent<AGStarBase>();
-                }
+                AGStarBase star = mFree.Count > 0 ? mFree.Pop()
+                    : Object.Instantiate(mTemplate, mTemplate.transform.parent).GetComponent<AGStarBase>();
                 star.gameObject.SetActive(true);
                 mUsed.Add(star);
                 return star;
@@ -69,7 +62,7 @@ namespace DorraRo.AreaGame
 
             public void Recycle(AGStarBase star)
             {
-                if (mUsed.Remove(star) && star != null)
+                if (mUsed.Remove(star))
                 {
                     star.gameObject.SetActive(false);
                     mFree.Push(star);

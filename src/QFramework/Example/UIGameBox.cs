@@ -12,8 +12,6 @@ namespace QFramework.Example
 
 		protected override void OnShow()
 		{
-			if (Txt_Links == null)
-				return;
 			string text = "";
 			foreach (string info in Const.list_postAppInfo)
 			{
