@@ -91,17 +91,26 @@ public class GameHost
         return n <= found.Length ? found[n - 1] : null;
     }
 
-    /// <summary>Every active object that shows something, by path, with its text, sprite, toggle state and whether it takes a tap.</summary>
+    /// <summary>
+    /// Every active object that shows something, by path, with its text, sprite, toggle state and whether it takes a
+    /// tap; in drawing order, so what an opaque image over the whole screen hides is left out.
+    /// </summary>
     public static string Screen()
     {
         StringBuilder sb = new StringBuilder();
+        Vector3[] corners = new Vector3[4];
         foreach (GameObject g in EngineHost.AllObjects().Where(g => g.activeInHierarchy && !g.name.StartsWith("[")))
         {
             List<string> parts = new List<string>();
             Text text = g.GetComponent<Text>();
             if (text != null && text.enabled && text.text != "") parts.Add("\"" + text.text.Replace("\n", "\\n") + "\"");
             Image image = g.GetComponent<Image>();
-            if (image != null && image.enabled && image.sprite != null) parts.Add("[" + image.sprite.name + "]");
+            if (image != null && image.enabled && image.sprite != null)
+            {
+                image.rectTransform.GetWorldCorners(corners);
+                if (image.color.a >= 1 && corners[0].x <= 0 && corners[0].y <= 0 && corners[2].x >= UnityEngine.Screen.width && corners[2].y >= UnityEngine.Screen.height) sb.Clear();
+                parts.Add("[" + image.sprite.name + "]");
+            }
             Toggle toggle = g.GetComponent<Toggle>();
             if (toggle != null) parts.Add(toggle.isOn ? "(on)" : "(off)");
             if (g.GetComponent<IPointerClickHandler>() != null) parts.Add("<tap>");

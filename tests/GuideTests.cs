@@ -6,12 +6,8 @@ using Xunit;
 
 /// <summary>J14: the tutorial of chapter 1 level 1, played through the start's GameHost on a new profile.</summary>
 [Collection("game")]
-public class GuideTests : IDisposable
+public class GuideTests : World
 {
-    readonly string mDir = Path.Combine(Path.GetTempPath(), "guide-test-" + Guid.NewGuid().ToString("N"));
-
-    public void Dispose() { if (Directory.Exists(mDir)) Directory.Delete(mDir, true); }
-
     /// <summary>What a player following the texts and fingers does, one entry per step, from step 1;
     /// a rocker is dragged by the finger's slide (start to end of the step's finger path).</summary>
     static readonly string[] Player =
@@ -41,7 +37,7 @@ public class GuideTests : IDisposable
 
     void OpenLevel1()
     {
-        mHost = new GameHost(mDir, false, 1);
+        mHost = new GameHost(Folder, false, 1);
         Do("wait 1;tap Toggle;tap Btn_Start;wait 1;tap Btn_Chapter#1;wait 1;tap Img_Icon#1;wait 1");
     }
 
@@ -72,7 +68,7 @@ public class GuideTests : IDisposable
         string screen = GameHost.Screen();
         Assert.Null(GameHost.Find("NewPlayerGuideUI"));
         Assert.Contains("MjGameEndUI/Rt_Star/Img_Grade3", screen);
-        Assert.Contains("Txt_TotalStart  \"3\"", screen);
+        Assert.Equal("3", GameHost.Find("Txt_TotalStart").GetComponent<Text>().text);
         Assert.Empty(EngineHost.Errors);
     }
 

@@ -9,12 +9,9 @@ using Xunit;
 
 // The level select (J1, J4, J5, J6, J11, J12) played through the start's GameHost.
 [Collection("game")]
-public class LevelSelectTests : IDisposable
+public class LevelSelectTests : World
 {
-    readonly string mDir = Path.Combine(Path.GetTempPath(), "levelselect-" + Guid.NewGuid().ToString("N"));
-    public void Dispose() { if (Directory.Exists(mDir)) Directory.Delete(mDir, true); }
-
-    GameHost Boot() { return new GameHost(mDir, false, 1); }
+    GameHost Boot() { return new GameHost(Folder, false, 1); }
     GameHost Chapters() { GameHost h = Boot(); Run(h, "tap Toggle", "tap Btn_Start", "wait 1"); return h; }
     static void Run(GameHost h, params string[] ls) { foreach (string l in ls) h.Command(l); }
     static int Count(string s, string part) { return Regex.Matches(s, Regex.Escape(part)).Count; }

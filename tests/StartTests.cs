@@ -8,15 +8,11 @@ using Xunit;
 
 /// <summary>The start's jobs J1, J15, J16, played through the start's GameHost on a new profile.</summary>
 [Collection("game")]
-public class StartTests : IDisposable
+public class StartTests : World
 {
-    readonly string mDir = Path.Combine(Path.GetTempPath(), "start-test-" + Guid.NewGuid().ToString("N"));
-
-    public void Dispose() { if (Directory.Exists(mDir)) Directory.Delete(mDir, true); }
-
     GameHost Start()
     {
-        GameHost host = new GameHost(mDir, reachable: false, seed: 1);
+        GameHost host = new GameHost(Folder, reachable: false, seed: 1);
         host.Command("wait 1");
         return host;
     }
@@ -33,7 +29,7 @@ public class StartTests : IDisposable
         AudioSource bg = GameLogic.Instance.Cls_AudioManager.GetComponent<AudioSource>();
         Assert.True(bg.isPlaying && bg.loop && !bg.mute);
         Assert.Equal("Audio_BgMain", bg.clip.name);
-        Assert.True(File.Exists(Path.Combine(mDir, "AssetBundles/Android/asset_bindle_config.bin")));
+        Assert.True(File.Exists(Path.Combine(Folder, "AssetBundles/Android/asset_bindle_config.bin")));
         Assert.Single(EngineHost.LogLines, "[Umeng] Event StartGame");
         Assert.Empty(EngineHost.Errors);
         Start().Command("quit");

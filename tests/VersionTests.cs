@@ -9,24 +9,23 @@ using Xunit;
 
 /// <summary>Version check and hotfix (J2) against the stand-in version server, and the hotfix confirm panel (J3).</summary>
 [Collection("game")]
-public class VersionTests : IDisposable
+public class VersionTests : World
 {
-    readonly string mDir = Path.Combine(Path.GetTempPath(), "version-test-" + Guid.NewGuid().ToString("N"));
     VersionServer mServer;
 
-    public void Dispose()
+    public override void Dispose()
     {
         mServer.Dispose();
         Environment.SetEnvironmentVariable("VERSION_SERVER_URL", null);
-        Directory.Delete(mDir, true);
+        base.Dispose();
     }
 
-    string Android(string file) { return Path.Combine(mDir, "data/AssetBundles/Android", file); }
+    string Android(string file) { return Path.Combine(Folder, "data/AssetBundles/Android", file); }
 
     /// <summary>The server holds ver with two hotfix files and one that leaves the folder.</summary>
     void Serve(string ver)
     {
-        string srv = Path.Combine(mDir, "srv");
+        string srv = Path.Combine(Folder, "srv");
         Directory.CreateDirectory(Path.Combine(srv, ver));
         File.WriteAllText(Path.Combine(srv, ver, "a.bin"), "A");
         File.WriteAllText(Path.Combine(srv, ver, "b.bin"), "B");
@@ -38,7 +37,7 @@ public class VersionTests : IDisposable
 
     string Boot(bool reachable = true)
     {
-        new GameHost(Path.Combine(mDir, "data"), reachable, 1).Command("wait 1");
+        new GameHost(Path.Combine(Folder, "data"), reachable, 1).Command("wait 1");
         return GameHost.Screen();
     }
 
@@ -49,7 +48,7 @@ public class VersionTests : IDisposable
         Assert.Contains("Txt_Version  \"V.1.0.0.12\"", Boot());
         Assert.Matches(@"^[\d.]+%$", GameHost.Find("UILoading/Text_jd").GetComponent<Text>().text);
         Assert.Equal("AB", File.ReadAllText(Android("a.bin")) + File.ReadAllText(Android("b.bin")));
-        Assert.False(File.Exists(Path.Combine(mDir, "data/out.bin")));
+        Assert.False(File.Exists(Path.Combine(Folder, "data/out.bin")));
         Assert.Contains("\"1.0.0.12\"", File.ReadAllText(Android("hotfix.json")));
         MjLogicData d = MjLogicData.Instance;
         Assert.Equal((2, 1, true, "n|i|l"), (d.Int_AdType, d.Int_AdPlatform, d.Is_ShowGameBox, Const.list_postAppInfo[0]));

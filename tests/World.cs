@@ -19,7 +19,7 @@ public abstract class World : IDisposable
         EngineHost.Reset();
     }
 
-    public void Dispose()
+    public virtual void Dispose()
     {
         if (Directory.Exists(mDir))
         {
