@@ -92,8 +92,8 @@ public class GameHost
     }
 
     /// <summary>
-    /// Every active object that shows something, by path, with its text, sprite, toggle state and whether it takes a
-    /// tap; in drawing order, so what an opaque image over the whole screen hides is left out.
+    /// Every active object that shows something, by path, with its text, sprite, toggle state, whether it takes a tap
+    /// and what it plays; in drawing order, so what an opaque image over the whole screen hides is left out.
     /// </summary>
     public static string Screen()
     {
@@ -114,6 +114,7 @@ public class GameHost
             Toggle toggle = g.GetComponent<Toggle>();
             if (toggle != null) parts.Add(toggle.isOn ? "(on)" : "(off)");
             if (g.GetComponent<IPointerClickHandler>() != null) parts.Add("<tap>");
+            foreach (AudioSource a in g.GetComponents<AudioSource>().Where(a => a.isPlaying)) parts.Add("(plays " + a.clip.name + (a.mute ? ", muted)" : ")"));
             if (parts.Count > 0) sb.AppendLine(PathOf(g.transform) + "  " + string.Join(" ", parts));
         }
         return sb.ToString().TrimEnd('\n');
