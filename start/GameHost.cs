@@ -14,6 +14,8 @@ using UnityEngine.UI;
 public class GameHost
 {
     public GameObject SceneObject;
+    // The app is away (between pause and resume): no frames run.
+    bool mAway;
 
     /// <summary>Starts a new run: the engine's world cleared, the first scene's object built, the first frames run.</summary>
     public GameHost(string dataFolder, bool reachable, int seed)
@@ -42,7 +44,9 @@ public class GameHost
         switch (words[0])
         {
             case "wait":
-                EngineHost.Run(float.Parse(words[1], CultureInfo.InvariantCulture));
+                float seconds = float.Parse(words[1], CultureInfo.InvariantCulture);
+                if (mAway) EngineHost.Away(seconds);
+                else EngineHost.Run(seconds);
                 result = "";
                 break;
             case "screen":
@@ -50,6 +54,7 @@ public class GameHost
                 break;
             case "tap":
             case "drag":
+                if (mAway) return "the app is away";
                 GameObject go = Find(words[1]);
                 if (go == null) return "no active object " + words[1];
                 bool taken = words[0] == "tap" ? InputDriver.Tap(go)
@@ -59,8 +64,9 @@ public class GameHost
                 break;
             case "pause":
             case "resume":
-                EngineHost.ApplicationPause(words[0] == "pause");
-                EngineHost.Run(0.1f);
+                mAway = words[0] == "pause";
+                EngineHost.ApplicationPause(mAway);
+                if (!mAway) EngineHost.Run(0.1f);
                 result = "";
                 break;
             case "quit":
@@ -92,8 +98,9 @@ public class GameHost
     }
 
     /// <summary>
-    /// Every active object that shows something, by path, with its text, sprite, toggle state, whether it takes a tap
-    /// and what it plays; in drawing order, so what an opaque image over the whole screen hides is left out.
+    /// Every active object that shows something or takes a drag, by path, with its centre and size in screen pixels, its
+    /// text, sprite, toggle state, whether it takes a tap or a drag and what it plays; in drawing order, so what an
+    /// opaque image over the whole screen hides is left out.
     /// </summary>
     public static string Screen()
     {
@@ -114,8 +121,17 @@ public class GameHost
             Toggle toggle = g.GetComponent<Toggle>();
             if (toggle != null) parts.Add(toggle.isOn ? "(on)" : "(off)");
             if (g.GetComponent<IPointerClickHandler>() != null) parts.Add("<tap>");
+            if (g.GetComponent<IDragHandler>() != null) parts.Add("<drag>");
             foreach (AudioSource a in g.GetComponents<AudioSource>().Where(a => a.isPlaying)) parts.Add("(plays " + a.clip.name + (a.mute ? ", muted)" : ")"));
-            if (parts.Count > 0) sb.AppendLine(PathOf(g.transform) + "  " + string.Join(" ", parts));
+            if (parts.Count == 0) continue;
+            RectTransform rt = g.transform as RectTransform;
+            if (rt != null && (g.GetComponent<Graphic>() != null || g.GetComponent<IDragHandler>() != null))
+            {
+                rt.GetWorldCorners(corners);
+                Vector3 centre = (corners[0] + corners[2]) / 2, size = corners[2] - corners[0];
+                parts.Insert(0, string.Format(CultureInfo.InvariantCulture, "@{0:0},{1:0} {2:0}x{3:0}", centre.x, centre.y, size.x, size.y));
+            }
+            sb.AppendLine(PathOf(g.transform) + "  " + string.Join(" ", parts));
         }
         return sb.ToString().TrimEnd('\n');
     }

@@ -33,8 +33,21 @@ public class AreaGameTests : World
         Transform mgr = GameHost.Find("AreaGameUI").GetComponent<AreaGameUI>().AreaGameStarMgrElement.transform;
         UIManager.Instance.SendMsg(new QAreaGameMsg(GameHost.Find("Img_MagicColliderImage").transform, mgr.Find(star).GetComponent<AGStarBase>(), score));
     }
-    /// <summary>Drags the pad until the piece's centre is in the shape's frame, and lets the end panel come.</summary>
-    void Settle() { Vector3 p = Piece(); Run($"drag {Pad} {1100 - p.x} {200 - p.y}", "wait 6"); }
+    /// <summary>Drags the pad until the piece's centre is in the shape's frame (in two halves when one drag would leave
+    /// the screen; after a first drag the shape's preview takes 0.3 s to hide), and lets the end panel come.</summary>
+    void Settle()
+    {
+        Vector3 d = new Vector3(1100, 200) - Piece();
+        if (d.x > 600) Run($"drag {Pad} {d.x / 2} {d.y / 2}", "wait 0.4", $"drag {Pad} {d.x / 2} {d.y / 2}", "wait 6");
+        else Run($"drag {Pad} {d.x} {d.y}", "wait 6");
+    }
+    /// <summary>The centre the start's screen prints for the first line that ends with what.</summary>
+    static Vector2 At(string what)
+    {
+        string[] xy = GameHost.Screen().Split('\n').First(l => l.EndsWith(what)).Split('@')[1].Split(' ')[0].Split(',');
+        return new Vector2(float.Parse(xy[0]), float.Parse(xy[1]));
+    }
+    static int Seconds(string mmss) { return int.Parse(mmss.Substring(0, 2)) * 60 + int.Parse(mmss.Substring(3)); }
     static int Grade() { return Enumerable.Range(1, 3).Count(i => Sprite("MjGameEndUI/Rt_Star/Img_Grade" + i) == "js_xingxing1"); }
 
     [Fact]
@@ -47,9 +60,9 @@ public class AreaGameTests : World
         Assert.False(Shown("AreaGameUI/Rt_StartTitle") || Shown("AreaShowElement"));
         GameObject star = GameHost.Find("AGStarGreen(Clone)");
         string size = star.transform.Find("Txt_Size").GetComponent<Text>().text, unit = star.transform.Find("Txt_Unit").GetComponent<Text>().text;
-        float x = star.transform.position.x;
-        Run($"drag {Pad} {x - Piece().x} 0");
-        Assert.Equal(x, Piece().x, 1);
+        float x = At("[mj_star_green]").x;
+        Run($"drag {Pad} {x - At("[mj_mofazhen]").x} 0");
+        Assert.Equal(x, At("[mj_mofazhen]").x, 1);
         Run("wait 5");
         Assert.Equal(size + unit, Text("Rt_MagicPanel/Txt_Score"));
         Hit(46 - float.Parse(size));
@@ -107,9 +120,10 @@ public class AreaGameTests : World
         Run("tap MjGameEndUI/Rt_Buttons/Btn_SelectLevel", "wait 1");
         Assert.Equal("4/5", Text("Txt_Physical"));
         Assert.Equal("04:5", Text("Txt_PhysicalCountDown").Substring(0, 4));
-        MjLogicData.Instance.PlayerPhysicalCache.mPhysicalTime -= 300;
-        PlayerPrefs.SetString("PhysicalData", MjLogicData.Instance.PlayerPhysicalCache.ToString());
-        Run("pause", "resume");
+        int left = Seconds(Text("Txt_PhysicalCountDown"));
+        Run("wait 60", "pause", "wait 100", "resume");
+        Assert.InRange(left - 160 - Seconds(Text("Txt_PhysicalCountDown")), -2, 2);
+        Run("pause", "wait 140", "resume");
         Assert.Equal("5/5", Text("Txt_Physical"));
         for (int i = 0; i < 5; i++) MjLogicData.Instance.FnConsumePhysical();
         Run("tap Img_Icon#2", "wait 1");
@@ -184,10 +198,10 @@ public class AreaGameTests : World
     public void Rule_ThePieceStaysInItsRange()
     {
         Open();
-        Run($"drag {Pad} -2000 -2000");
+        Run($"drag {Pad} -600 -300");
         Assert.Equal(new Vector3(120, 100), Piece());
-        Run($"drag {Pad} 3000 1000");
-        Assert.Equal(new Vector3(1214, 300), Piece());
+        Run($"drag {Pad} 300 350");
+        Assert.Equal(new Vector3(420, 300), Piece());
     }
 
     [Fact]
@@ -196,9 +210,7 @@ public class AreaGameTests : World
         Open();
         Run("tap Btn_Stop", "tap Btn_SelectLevel", "wait 1");
         MjLogicData.Instance.FnConsumePhysical();
-        MjLogicData.Instance.PlayerPhysicalCache.mPhysicalTime -= 291;
-        PlayerPrefs.SetString("PhysicalData", MjLogicData.Instance.PlayerPhysicalCache.ToString());
-        Run("pause", "resume");
+        Run("pause", "wait 291", "resume");
         int t = (int)MjLogicData.Instance.PhysicalRecoverTimer;
         Assert.InRange(t, 7, 9);
         Assert.Equal("00:0" + t, Text("Txt_PhysicalCountDown"));

@@ -9,7 +9,8 @@ using Xunit;
 public class GuideTests : World
 {
     /// <summary>What a player following the texts and fingers does, one entry per step, from step 1;
-    /// a rocker is dragged by the finger's slide (start to end of the step's finger path).</summary>
+    /// a rocker is dragged by the finger's slide (start to end of the step's finger path), in two halves, since a drag
+    /// starts at the rocker's centre and counts only while on it.</summary>
     static readonly string[] Player =
     {
         "tap M", "drag MjGameVirsualRockerElement 20 0", "wait 1;tap M", "wait 1;drag Img_GreenVrisualRocker",
@@ -28,8 +29,9 @@ public class GuideTests : World
             if (cmd.StartsWith("drag Img_"))
             {
                 AreaGuideData d = AreaGuideDataControl.Instance.FnGetDataByChapterId(step);
-                Vector3 v = GameHost.Find(d.BeGuidedPath2).transform.position - GameHost.Find(d.BeGuidedPath1).transform.position;
+                Vector3 v = (GameHost.Find(d.BeGuidedPath2).transform.position - GameHost.Find(d.BeGuidedPath1).transform.position) / 2;
                 cmd += " " + (int)v.x + " " + (int)v.y;
+                Assert.Equal("", mHost.Command(cmd));
             }
             Assert.Equal("", mHost.Command(cmd));
         }
@@ -49,16 +51,16 @@ public class GuideTests : World
 
     static string StepText(int id) { return AreaGuideDataControl.Instance.FnGetDataByChapterId(id).GuideContent.Replace("\\n", "\n"); }
 
-    void PlayGuide()
+    void PlayGuide(int steps = 16)
     {
         OpenLevel1();
         Assert.Equal(StepText(1), GuideText());
-        for (int i = 0; i < Player.Length; i++)
+        for (int i = 0; i < steps; i++)
         {
             Do(Player[i], i + 1);
             Assert.Equal(i + 2 <= 16 ? StepText(i + 2) : null, GuideText());
         }
-        Do("wait 5");
+        if (steps == 16) Do("wait 5");
     }
 
     [Fact]
@@ -80,5 +82,17 @@ public class GuideTests : World
         Assert.NotNull(GameHost.Find("AreaGameUI/Rt_StartTitle"));
         Assert.Null(GameHost.Find("NewPlayerGuideUI"));
         Assert.Null(GameHost.Find("MjNewPlayerGuideElement"));
+    }
+
+    // The hit rule: a masked step's mask takes the press over what it covers, but lets its click-through hole pass.
+    [Fact]
+    public void Rule_TheMaskRefusesACoveredButtonAndLetsItsHoleThrough()
+    {
+        PlayGuide(9);
+        Assert.Equal("nothing took the tap", mHost.Command("tap Btn_Stop"));
+        Assert.Null(GameHost.Find("MjStopUI"));
+        Vector3 piece = GameHost.Find("Rt_MagicPanel").transform.position;
+        Assert.Equal("", mHost.Command("drag Img_BlackVrisualRocker -100 0"));
+        Assert.Equal(piece.x - 100, GameHost.Find("Rt_MagicPanel").transform.position.x, 1);
     }
 }

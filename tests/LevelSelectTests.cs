@@ -24,7 +24,7 @@ public class LevelSelectTests : World
     public void J1_MainPageShowsVersionAndAgreementToggle()
     {
         Boot();
-        string s = GameHost.Screen();
+        string s = Plain();
         Assert.Contains("Txt_Version  \"V.1.0.0.11\"", s);
         Assert.Contains("Toggle  [mj_gouxuan_di] (off)", s);
     }
@@ -37,7 +37,7 @@ public class LevelSelectTests : World
         Assert.Equal(GameHost.Find("Text_des").GetComponent<Text>().preferredHeight, Rt("Viewport/Content").sizeDelta.y);
         Run(h, "tap btn_Agree", "wait 0.1", "tap Btn_Start", "wait 0.5");
         Assert.False(Shown("UIAgreement"));
-        Assert.Contains("\"请确认及勾选同意服务条款，即可进入游戏\"", GameHost.Screen());
+        Assert.Contains("\"请确认及勾选同意服务条款，即可进入游戏\"", Plain());
         Assert.True(Shown("Btn_Start") && !Shown("MjChapter_Element"));
     }
 
@@ -49,13 +49,13 @@ public class LevelSelectTests : World
         h.Command("wait 0.2");
         Assert.NotEqual(angle, GameHost.Find("Rt_FengChe").transform.localEulerAngles.z);
         Run(h, "tap Toggle", "tap Btn_Start", "wait 1");
-        string s = GameHost.Screen();
+        string s = Plain();
         Assert.Equal(3, Count(s, "/Btn_Chapter  ["));
         Assert.Contains("Txt_ChapterStartInfo  \"0/54\"", s);
         Assert.Contains("Txt_UnLockStar  \"30\"", s);
         Assert.Contains("Txt_UnLockStar  \"60\"", s);
         h.Command("tap Btn_Chapter#2");
-        Assert.Contains("\"请先通关上一个章节，且星数达到30以上\"", GameHost.Screen());
+        Assert.Contains("\"请先通关上一个章节，且星数达到30以上\"", Plain());
         Run(h, "tap Btn_Back", "wait 1");
         Assert.True(Shown("Btn_Start") && !Shown("MjChapter_Element"));
     }
@@ -67,7 +67,7 @@ public class LevelSelectTests : World
         MjLogicData.Instance.FnRefreshPlayerData(1, 1, 3, true);
         MjLogicData.Instance.FnRefreshPlayerData(1, 2, 2, false);
         Run(h, "tap Btn_Chapter#1", "wait 1");
-        string s = GameHost.Screen();
+        string s = Plain();
         Assert.Equal(2, Count(s, "Tr_PagePoint(Clone)"));
         Assert.Equal(15, Count(s, "/Img_Lock  ["));
         Assert.Equal(5, Count(s, "[gk_xingxing1]"));
@@ -75,7 +75,7 @@ public class LevelSelectTests : World
         Assert.Contains("Txt_Level  \"3\"", s);
         Assert.Equal("mj_fydiandian", SpriteOf("Tr_PagePoint(Clone)#1"));
         h.Command("tap Img_Icon#4");
-        Assert.Contains("\"当前关卡未解锁\"", GameHost.Screen());
+        Assert.Contains("\"当前关卡未解锁\"", Plain());
         Run(h, "drag ScrollViewPage -400 0", "wait 1");
         Assert.Equal("mj_fydiandian", SpriteOf("Tr_PagePoint(Clone)#2"));
         Assert.Equal(-1334, Rt("ScrollViewPage/Content").anchoredPosition.x, 1);
@@ -104,7 +104,7 @@ public class LevelSelectTests : World
         GameHost h = Chapters();
         h.Command("tap Rt_Top/Btn_Formula");
         Assert.True(Shown("FormulaElement/Img_GameRule/Txt_Rule") && !Shown("FormulaElement/Img_Formula"));
-        Assert.DoesNotContain("$InsteadSpace", GameHost.Screen());
+        Assert.DoesNotContain("$InsteadSpace", Plain());
         h.Command("tap FormulaElement/Btn_Formula");
         Assert.True(Shown("FormulaElement/Img_Formula") && !Shown("FormulaElement/Img_GameRule"));
         h.Command("tap Btn_CloseFormula");

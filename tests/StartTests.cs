@@ -17,13 +17,13 @@ public class StartTests : World
         return host;
     }
 
-    static int Shown(string text) { return GameHost.Screen().Split('\n').Count(l => l.EndsWith("\"" + text + "\"")); }
+    static int Shown(string text) { return Plain().Split('\n').Count(l => l.EndsWith("\"" + text + "\"")); }
 
     [Fact]
     public void J1_OfflineStartOpensLevelSelectWithMusicAndSendsStartGameOnce()
     {
         Start();
-        Assert.Contains("Txt_Version  \"V.1.0.0.11\"", GameHost.Screen());
+        Assert.Contains("Txt_Version  \"V.1.0.0.11\"", Plain());
         Assert.NotNull(GameHost.Find("UIRoot/PopUI/UITips"));
         Assert.NotNull(UIMonoManager.Instance);
         AudioSource bg = GameLogic.Instance.Cls_AudioManager.GetComponent<AudioSource>();

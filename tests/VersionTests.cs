@@ -38,7 +38,7 @@ public class VersionTests : World
     string Boot(bool reachable = true)
     {
         new GameHost(Path.Combine(Folder, "data"), reachable, 1).Command("wait 1");
-        return GameHost.Screen();
+        return Plain();
     }
 
     [Fact]
@@ -86,7 +86,7 @@ public class VersionTests : World
         Boot(false);
         string done = "";
         UIMgr.OpenPanel<UIHotFixCheck>(UILevel.Const, new UIHotFixCheckData { Str_LocalVersion = "1.0.0.11", Str_ServerVersion = "1.0.0.12", OnOk = () => done += "ok", OnCancel = () => done += "no" });
-        string s = GameHost.Screen();
+        string s = Plain();
         Assert.Contains("text_client  \"本地版本:V.1.0.0.11\"", s);
         Assert.Contains("text_server  \"服务器版本:V.1.0.0.12\"", s);
         Assert.True(InputDriver.Tap(GameHost.Find("UIHotFixCheck/Img_Bg/btn_Ok")) && InputDriver.Tap(GameHost.Find("UIHotFixCheck/Img_Bg/btn_NO")));

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -18,6 +19,9 @@ public abstract class World : IDisposable
         EngineHost.Settings.PersistentDataPath = mDir;
         EngineHost.Reset();
     }
+
+    /// <summary>The start's screen without the positions and sizes.</summary>
+    protected static string Plain() { return Regex.Replace(GameHost.Screen(), @" @\S+ \S+", ""); }
 
     public virtual void Dispose()
     {

@@ -237,6 +237,12 @@ namespace UnityEngine
             foreach (Behaviour b in Live()) Send(b, "OnApplicationPause", paused);
         }
 
+        /// <summary>Time passes while the app is away: no frame runs, only the real time moves.</summary>
+        public static void Away(float seconds)
+        {
+            Time.Pass(seconds);
+        }
+
         public static void ApplicationQuit()
         {
             foreach (Behaviour b in Live()) Send(b, "OnApplicationQuit");
@@ -493,11 +499,17 @@ namespace UnityEngine
         public static float time { get; private set; }
         public static float deltaTime { get { return fixedDeltaTime; } }
         public static float unscaledDeltaTime { get { return fixedDeltaTime; } }
+        static double sRealtime;
+        /// <summary>The host's time since the process started: each frame moves it, and so does the time the app is
+        /// away (EngineHost.Away). A new run does not reset it.</summary>
+        public static float realtimeSinceStartup { get { return (float)sRealtime; } }
         internal static void Advance()
         {
             frameCount++;
             time += deltaTime;
+            sRealtime += deltaTime;
         }
+        internal static void Pass(float seconds) { sRealtime += seconds; }
         internal static void Reset()
         {
             frameCount = 0;

@@ -48,12 +48,14 @@ namespace UnityEngine.EventSystems
     public interface IEndDragHandler { void OnEndDrag(PointerEventData eventData); }
 
     /// <summary>
-    /// The host's pointer (one touch), sending events the way the engine's input module does. The pointer is over the
-    /// target's centre (1 world unit = 1 screen pixel); raycast results point at the target. Down goes to the first
-    /// object up from the target with a handler; click goes to that pressed object on release if it is also the
-    /// first click handler; a drag goes to the first drag handler, and if that differs from the pressed object, the
-    /// pressed one gets up at once and no click. A target that is inactive, or whose graphics all have
-    /// raycastTarget off, or whose ICanvasRaycastFilter refuses the point, is not hit: nothing is sent.
+    /// The host's pointer (one touch), sending events the way the engine's input module does. The pointer presses at
+    /// the named object's centre (1 world unit = 1 screen pixel) and each event goes where the engine's raycast sends
+    /// it: the topmost live raycast target at that point, then up its parents to the first object with a handler.
+    /// Down goes to the first down handler (else the click handler); click goes to that pressed object on release if
+    /// it is also the first click handler under the pointer; a drag goes to the first drag handler, and if that
+    /// differs from the pressed object, the pressed one gets up at once and no click. Each move raycasts again and
+    /// sends enter to what the pointer comes over. If the target hit is not the named object, inside it or one of its
+    /// parents, nothing is sent.
     /// </summary>
     public static class InputDriver
     {
@@ -61,7 +63,7 @@ namespace UnityEngine.EventSystems
         public static bool Tap(GameObject go)
         {
             PointerEventData e = Press(go);
-            return e != null && Release(go, e);
+            return e != null && Release(e);
         }
 
         /// <summary>Down, a frame, begin-drag, then 5 drags each moving by delta/5 with a frame after each,
@@ -87,11 +89,13 @@ namespace UnityEngine.EventSystems
             for (int i = 0; i < steps; i++)
             {
                 e.position += delta / steps;
-                e.pointerCurrentRaycast = new RaycastResult { gameObject = go, screenPosition = e.position };
+                GameObject was = e.pointerCurrentRaycast.gameObject;
+                e.pointerCurrentRaycast = new RaycastResult { gameObject = Raycast(e.position), screenPosition = e.position };
+                if (e.pointerCurrentRaycast.gameObject != was) Enter(was, e.pointerCurrentRaycast.gameObject, e);
                 if (drag) Exec<IDragHandler>(e.pointerDrag, h => h.OnDrag(e));
                 EngineHost.Frame();
             }
-            Release(go, e);
+            Release(e);
             return drag;
         }
 
@@ -106,33 +110,64 @@ namespace UnityEngine.EventSystems
                 rt.GetWorldCorners(c);
                 p = (c[0] + c[2]) / 2;
             }
-            bool hit = true;
-            foreach (Component c in go.GetComponents<Component>())
-            {
-                UnityEngine.UI.Graphic g = c as UnityEngine.UI.Graphic;
-                if (g != null && (hit = Live(g) && g.raycastTarget)) break;
-            }
-            foreach (Component c in go.GetComponents<Component>())
-            {
-                ICanvasRaycastFilter f = c as ICanvasRaycastFilter;
-                if (f != null && Live(c) && !f.IsRaycastLocationValid(p, null)) hit = false;
-            }
-            if (!hit) return null;
+            GameObject hit = Raycast(p);
+            if (hit == null || !(Within(hit, go) || Within(go, hit))) return null;
             PointerEventData e = new PointerEventData { position = p, eligibleForClick = true };
-            e.pointerCurrentRaycast = e.pointerPressRaycast = new RaycastResult { gameObject = go, screenPosition = p };
-            for (Transform t = go.transform; t != null; t = t.parent) Exec<IPointerEnterHandler>(t.gameObject, h => h.OnPointerEnter(e));
-            e.pointerPress = Handler<IPointerDownHandler>(go);
+            e.pointerCurrentRaycast = e.pointerPressRaycast = new RaycastResult { gameObject = hit, screenPosition = p };
+            Enter(null, hit, e);
+            e.pointerPress = Handler<IPointerDownHandler>(hit);
             if (e.pointerPress != null) Exec<IPointerDownHandler>(e.pointerPress, h => h.OnPointerDown(e));
-            else e.pointerPress = Handler<IPointerClickHandler>(go);
-            e.pointerDrag = Handler<IDragHandler>(go);
+            else e.pointerPress = Handler<IPointerClickHandler>(hit);
+            e.pointerDrag = Handler<IDragHandler>(hit);
             return e;
         }
 
-        static bool Release(GameObject go, PointerEventData e)
+        /// <summary>
+        /// The engine's graphic raycast: the last object in drawing order with a live Graphic that is a raycast target,
+        /// whose rect holds p, and whose live ICanvasRaycastFilters, on it and its parents, all let p through.
+        /// </summary>
+        public static GameObject Raycast(Vector2 p)
+        {
+            GameObject hit = null;
+            foreach (GameObject g in EngineHost.AllObjects())
+            {
+                UnityEngine.UI.Graphic gr = g.activeInHierarchy ? g.GetComponent<UnityEngine.UI.Graphic>() : null;
+                if (gr == null || !Live(gr) || !gr.raycastTarget || !gr.rectTransform.rect.Contains(gr.rectTransform.InverseTransformPoint(p))) continue;
+                bool valid = true;
+                for (Transform t = g.transform; t != null; t = t.parent)
+                {
+                    foreach (Component c in t.GetComponents<Component>())
+                    {
+                        ICanvasRaycastFilter f = c as ICanvasRaycastFilter;
+                        if (f != null && Live(c) && !f.IsRaycastLocationValid(p, null)) valid = false;
+                    }
+                }
+                if (valid) hit = g;
+            }
+            return hit;
+        }
+
+        /// <summary>Whether a is b or inside it.</summary>
+        static bool Within(GameObject a, GameObject b)
+        {
+            for (Transform t = a.transform; t != null; t = t.parent) if (t == b.transform) return true;
+            return false;
+        }
+
+        /// <summary>Enter to what the pointer comes over, from it up to what it was already over.</summary>
+        static void Enter(GameObject from, GameObject to, PointerEventData e)
+        {
+            for (Transform t = to == null ? null : to.transform; t != null && (from == null || !Within(from, t.gameObject)); t = t.parent)
+            {
+                Exec<IPointerEnterHandler>(t.gameObject, h => h.OnPointerEnter(e));
+            }
+        }
+
+        static bool Release(PointerEventData e)
         {
             if (e.dragging) Exec<IEndDragHandler>(e.pointerDrag, h => h.OnEndDrag(e));
             Exec<IPointerUpHandler>(e.pointerPress, h => h.OnPointerUp(e));
-            bool click = e.eligibleForClick && e.pointerPress != null && e.pointerPress == Handler<IPointerClickHandler>(go)
+            bool click = e.eligibleForClick && e.pointerPress != null && e.pointerPress == Handler<IPointerClickHandler>(e.pointerCurrentRaycast.gameObject)
                 && Exec<IPointerClickHandler>(e.pointerPress, h => h.OnPointerClick(e));
             e.pointerPress = e.pointerDrag = null;
             e.dragging = false;
