@@ -128,7 +128,7 @@ public class GameHost
             if (rt != null && (g.GetComponent<Graphic>() != null || g.GetComponent<IDragHandler>() != null))
             {
                 rt.GetWorldCorners(corners);
-                Vector3 centre = (corners[0] + corners[2]) / 2, size = corners[2] - corners[0];
+                Vector3 centre = (corners[0] + corners[2]) / 2, size = Vector3.Scale(rt.rect.size, rt.lossyScale);
                 parts.Insert(0, string.Format(CultureInfo.InvariantCulture, "@{0:0},{1:0} {2:0}x{3:0}", centre.x, centre.y, size.x, size.y));
             }
             sb.AppendLine(PathOf(g.transform) + "  " + string.Join(" ", parts));

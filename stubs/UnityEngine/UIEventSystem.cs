@@ -123,12 +123,14 @@ namespace UnityEngine.EventSystems
         }
 
         /// <summary>
-        /// The engine's graphic raycast: the last object in drawing order with a live Graphic that is a raycast target,
-        /// whose rect holds p, and whose live ICanvasRaycastFilters, on it and its parents, all let p through.
+        /// The engine's graphic raycast at a point on the screen: the last object in drawing order with a live Graphic
+        /// that is a raycast target, whose rect holds p, and whose live ICanvasRaycastFilters, on it and its parents, all
+        /// let p through.
         /// </summary>
         public static GameObject Raycast(Vector2 p)
         {
             GameObject hit = null;
+            if (p.x < 0 || p.y < 0 || p.x >= Screen.width || p.y >= Screen.height) return null;
             foreach (GameObject g in EngineHost.AllObjects())
             {
                 UnityEngine.UI.Graphic gr = g.activeInHierarchy ? g.GetComponent<UnityEngine.UI.Graphic>() : null;
