@@ -127,7 +127,7 @@ namespace UnityEngine.EventSystems
         /// that is a raycast target, whose rect holds p, and whose live ICanvasRaycastFilters, on it and its parents, all
         /// let p through.
         /// </summary>
-        public static GameObject Raycast(Vector2 p)
+        static GameObject Raycast(Vector2 p)
         {
             GameObject hit = null;
             if (p.x < 0 || p.y < 0 || p.x >= Screen.width || p.y >= Screen.height) return null;
