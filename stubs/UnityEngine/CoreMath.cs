@@ -164,7 +164,6 @@ namespace UnityEngine
         public static int Abs(int f) { return Math.Abs(f); }
         public static float Clamp(float v, float min, float max) { return v < min ? min : (v > max ? max : v); }
         public static int Clamp(int v, int min, int max) { return v < min ? min : (v > max ? max : v); }
-        public static float Clamp01(float v) { return Clamp(v, 0, 1); }
         public static float Round(float f) { return (float)Math.Round(f, MidpointRounding.ToEven); }
         public static int CeilToInt(float f) { return (int)Math.Ceiling(f); }
         public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }
