@@ -14,13 +14,19 @@ public class DownLoadFile
 
     public static IEnumerator DownLoadUnity(string url, string desFileName)
     {
-        OnDownloadProgressEvent = Debuglog;
+        OnDownloadProgressEvent -= Debuglog;
+        OnDownloadProgressEvent += Debuglog;
         string serverurl = url;
         //开始分包下载
         if (!File.Exists(desFileName))
         {
             UnityWebRequest remoteRequest = UnityWebRequest.Get(serverurl);
             yield return remoteRequest.SendWebRequest();
+            if (remoteRequest.isHttpError || remoteRequest.isNetworkError)
+            {
+                remoteRequest.Dispose();
+                yield break;
+            }
             if (remoteRequest.isDone)
             {
                 int packLength = 20480;
@@ -51,6 +57,7 @@ public class DownLoadFile
 
                 }
             }
+            remoteRequest.Dispose();
         }
         if (OnDownloadCompleteEvent != null)
         {

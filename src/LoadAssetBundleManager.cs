@@ -83,7 +83,10 @@ public class LoadAssetBundleManager
             else
             {
                 AssetBundle temp_ab = FnLoadBundleByMemory(path + dependsBundle[i]);
-                tempDependsAb.Add(temp_ab);
+                if (temp_ab != null)
+                {
+                    tempDependsAb.Add(temp_ab);
+                }
             }
 
         }
@@ -93,13 +96,16 @@ public class LoadAssetBundleManager
     }
     public AssetBundle FnLoadBundleByWWW(string path, Hash128 hash)
     {
-        WWW www = WWW.LoadFromCacheOrDownload(path, hash);
-        if (!string.IsNullOrEmpty(www.error))
+        using (WWW www = WWW.LoadFromCacheOrDownload(path, hash))
         {
-            Debug.Log("=======ww.error====== " + www.error);
-            return null;
+            while (!www.isDone) { }
+            if (!string.IsNullOrEmpty(www.error))
+            {
+                Debug.Log("=======ww.error====== " + www.error);
+                return null;
+            }
+            return www.assetBundle;
         }
-        return www.assetBundle;
     }
     /// <summary>
     /// Reads the whole file into memory. A missing file logs an error and returns null.
@@ -145,7 +151,10 @@ public class LoadAssetBundleManager
         else
         {
             Debug.Log(mwww.error);
+            mwww.Dispose();
+            yield break;
         }
+        mwww.Dispose();
 
         string[] dps = mainfest.GetAllDependencies(bundle_name);//获取所有依赖包
         AssetBundle[] abs = new AssetBundle[dps.Length];
@@ -155,6 +164,7 @@ public class LoadAssetBundleManager
             WWW dwww = WWW.LoadFromCacheOrDownload(path, mainfest.GetAssetBundleHash(dps[i]));
             yield return dwww;
             abs[i] = dwww.assetBundle;//加入依赖包容器数组中
+            dwww.Dispose();
 
         }
         WWW www = WWW.LoadFromCacheOrDownload(Util.DataPath + bundle_name, mainfest.GetAssetBundleHash(bundle_name));
@@ -165,13 +175,13 @@ public class LoadAssetBundleManager
             AssetBundle ab = www.assetBundle;//加载的你要加载的包
             string[] names = ab.GetAllAssetNames();//获取该资源的所有元素名称
             UnityEngine.Object[] objs = ab.LoadAllAssets();//加载其中所有的内容
-            // Pairs names and objs by index. Each asset is written as text to a file named after
-            // the asset, and its directory is created if missing.
+            // Each asset is loaded by its name and written as text to a file named after the
+            // asset, and its directory is created if missing.
             for (int i = 0; i < names.Length; i++)
             {
                 string name = names[i];
 
-                string text = objs[i].ToString();
+                string text = ab.LoadAsset(name).ToString();
                 Debug.Log("name" + name);
                 string dir = Path.GetDirectoryName(name);//获取文件路径
                 if (!Directory.Exists(dir))
@@ -186,11 +196,15 @@ public class LoadAssetBundleManager
         {
             Debug.Log(www.error);
         }
+        www.Dispose();
 
         // Dependency bundles stay loaded until the main bundle is done, then they are unloaded.
         foreach (AssetBundle abss in abs)
         {
-            abss.Unload(false);//卸载
+            if (abss != null)
+            {
+                abss.Unload(false);//卸载
+            }
         }
     }
 

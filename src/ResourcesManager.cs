@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using QFramework;
 /// <summary>
-/// All loads go through one ResLoader, allocated in the constructor and recycled by CleanRes.
+/// All loads go through one ResLoader, allocated in the constructor and renewed by CleanRes.
 /// </summary>
 public class ResourcesManager : Singleton<ResourcesManager>
 {
@@ -89,8 +89,8 @@ public class ResourcesManager : Singleton<ResourcesManager>
         if (Loader != null)
         {
             Loader.Recycle2Cache();
-            // Set to null, so a second CleanRes does nothing and later loads have no loader.
-            Loader = null;
+            // A new loader takes its place, so later loads still work.
+            Loader = ResLoader.Allocate();
         }
     }
 

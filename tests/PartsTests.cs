@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using DorraRo.AreaGame;
 using QFramework.Example;
 using UnityEngine;
@@ -40,6 +41,8 @@ public class PartsTests : World
         Frames(10);
         Assert.Contains("资源加载成功", EngineHost.LogLines);
         Assert.NotNull(GameObject.Find("TestObj(Clone)"));
+        r.CleanRes();
+        Assert.Equal("TestObj", r.FnGetObjectByName("TestObj").name);
     }
 
     static void Bundle(string name, string body = "")
@@ -79,9 +82,18 @@ public class PartsTests : World
         byte[] data = new byte[50000];
         new System.Random(1).NextBytes(data);
         File.WriteAllBytes(Directory.CreateDirectory(dir + "/v1").FullName + "/big.bin", data);
-        using (VersionServer s = VersionServer.Start(0, dir)) Run(DownLoadFile.DownLoadUnity(s.Url + "/v1/big.bin", dest));
+        string got = null;
+        Action<string> onProgress = p => got = p;
+        typeof(DownLoadFile).GetEvent("OnDownloadProgressEvent", BindingFlags.NonPublic | BindingFlags.Static).GetAddMethod(true).Invoke(null, new object[] { onProgress });
+        using (VersionServer s = VersionServer.Start(0, dir))
+        {
+            Run(DownLoadFile.DownLoadUnity(s.Url + "/v1/big.bin", dest));
+            Run(DownLoadFile.DownLoadUnity(s.Url + "/v1/none.bin", dir + ".none"));
+        }
         Assert.Equal(data, File.ReadAllBytes(dest));
         Assert.Contains("已下载 0.05M / 0.05M", EngineHost.LogLines);
+        Assert.Equal("已下载 0.05M / 0.05M", got);
+        Assert.False(File.Exists(dir + ".none"));
     }
 
     [Fact]

@@ -22,14 +22,14 @@ public class VersionTests : World
 
     string Android(string file) { return Path.Combine(Folder, "data/AssetBundles/Android", file); }
 
-    /// <summary>The server holds ver with two hotfix files and one that leaves the folder.</summary>
-    void Serve(string ver)
+    /// <summary>The server holds ver, for this game or for another, with two hotfix files and one that leaves the folder.</summary>
+    void Serve(string ver, string game = "11/11")
     {
         string srv = Path.Combine(Folder, "srv");
         Directory.CreateDirectory(Path.Combine(srv, ver));
         File.WriteAllText(Path.Combine(srv, ver, "a.bin"), "A");
         File.WriteAllText(Path.Combine(srv, ver, "b.bin"), "B");
-        File.WriteAllText(Path.Combine(srv, "version.json"), ("{'11/11':{'ver':'" + ver + "','tag':'" + ver
+        File.WriteAllText(Path.Combine(srv, "version.json"), ("{'" + game + "':{'ver':'" + ver + "','tag':'" + ver
             + "','hotfixfiles':['a.bin','b.bin','../../out.bin'],'showgamebox':1,'adtype':2,'ad':1,'links':[{'name':'n','icon':'i','link':'l'}]}}").Replace('\'', '"'));
         mServer = VersionServer.Start(0, srv);
         Environment.SetEnvironmentVariable("VERSION_SERVER_URL", mServer.Url + "/info");
@@ -59,6 +59,18 @@ public class VersionTests : World
     }
 
     [Fact]
+    public void J2_FailedHotfixFileKeepsTheLocalVersionUntilItLands()
+    {
+        Serve("1.0.0.12");
+        File.Delete(Path.Combine(Folder, "srv/1.0.0.12/b.bin"));
+        Assert.Contains("Txt_Version  \"V.1.0.0.11\"", Boot());
+        Assert.Contains("\"1.0.0.11\"", File.ReadAllText(Android("hotfix.json")));
+        File.WriteAllText(Path.Combine(Folder, "srv/1.0.0.12/b.bin"), "B");
+        Assert.Contains("Txt_Version  \"V.1.0.0.12\"", Boot());
+        Assert.Equal("B", File.ReadAllText(Android("b.bin")));
+    }
+
+    [Fact]
     public void J2_SameVersionStartsAtOnce()
     {
         Serve("1.0.0.11");
@@ -73,6 +85,9 @@ public class VersionTests : World
     {
         Serve("1.0.0.12");
         Assert.Contains("Txt_Version  \"V.1.0.0.11\"", Boot(false));
+        mServer.Dispose();
+        Serve("1.0.0.12", "12/12");
+        Assert.Contains("Txt_Version  \"V.1.0.0.11\"", Boot());
         mServer.Dispose();
         Assert.Contains("Txt_Version  \"V.1.0.0.11\"", Boot());
         Assert.Null(GameHost.Find("UILoading"));

@@ -15,7 +15,7 @@ namespace UnityEngine
         public void AddField(string fieldName, int i) { mFields.Add(new KeyValuePair<string, string>(fieldName, i.ToString())); }
     }
 
-    public class WWW : CustomYieldInstruction
+    public class WWW : CustomYieldInstruction, IDisposable
     {
         byte[] mBytes;
         AssetBundle mBundle;
@@ -32,6 +32,8 @@ namespace UnityEngine
         public string error { get; private set; }
         public AssetBundle assetBundle { get { return mBundle ?? (mBundle = error == null ? AssetBundle.LoadFromMemory(mBytes) : null); } }
         public override bool keepWaiting { get { return false; } }
+        public bool isDone { get { return true; } }
+        public void Dispose() { }
     }
 
     static class Web
@@ -69,7 +71,7 @@ namespace UnityEngine
 
 namespace UnityEngine.Networking
 {
-    public class UnityWebRequest
+    public class UnityWebRequest : IDisposable
     {
         string mUrl;
         WWWForm mForm;
@@ -84,6 +86,7 @@ namespace UnityEngine.Networking
         public bool isNetworkError { get; private set; }
         public bool isHttpError { get; private set; }
         public string error { get; private set; }
+        public void Dispose() { }
 
         /// <summary>Runs the whole request now; the operation it returns is already done.</summary>
         public UnityWebRequestAsyncOperation SendWebRequest()

@@ -258,8 +258,10 @@ namespace QFramework.PerimeterGame
                 else 
                 {
                     MyDebug.LogError("Error post Code:" + jsonD["code"].ToString());
+                    onPostVersionGetted(new VersionDll() { ver = MjLogicData.Instance.Str_Version });
                 }
             }
+            request.Dispose();
         }
         const string cs_BinName = "asset_bindle_config.bin";
         public void FnBinCheck(Action done = null)
@@ -301,6 +303,7 @@ namespace QFramework.PerimeterGame
         {
             Const.flt_Progress = 0;
             float downindex = 0;
+            bool isFailed = false;
             VersionInfoDll verinfo = SerializeHelper.FromJson<VersionInfoDll>(version.verInfo);
             string hotSavePath = IOExtension.CombinePath(Application.persistentDataPath, "AssetBundles/Android");
             foreach (var s in verinfo.hotfixfiles)
@@ -312,9 +315,9 @@ namespace QFramework.PerimeterGame
                     MyDebug.Log("热更下载错误:" + s);
                     continue;
                 }
-                if (File.Exists(path))
+                if (File.Exists(outPath))
                 {
-                    File.Delete(path);
+                    File.Delete(outPath);
                 }
                 var www = new UnityWebRequest(path);
                 www.downloadHandler = new DownloadHandlerFile(outPath);
@@ -322,19 +325,23 @@ namespace QFramework.PerimeterGame
                 if (www.isHttpError || www.isNetworkError)
                 {
                     MyDebug.Log("热更下载错误:" + www.error);
+                    isFailed = true;
                 }
                 else
                 {
                     downindex++;
                     Const.flt_Progress = downindex / verinfo.hotfixfiles.Count;
                 }
-
+                www.Dispose();
 
             }
 
-            string localJsonFile = IOExtension.CombinePath(Application.persistentDataPath, "AssetBundles/Android/hotfix.json");
-            SerializeHelper.SaveJson(version, localJsonFile);
-            MjLogicData.Instance.Str_Version = version.ver;
+            if (!isFailed)
+            {
+                string localJsonFile = IOExtension.CombinePath(Application.persistentDataPath, "AssetBundles/Android/hotfix.json");
+                SerializeHelper.SaveJson(version, localJsonFile);
+                MjLogicData.Instance.Str_Version = version.ver;
+            }
 
             Const.flt_Progress = 1;
         }
