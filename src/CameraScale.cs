@@ -8,20 +8,18 @@ public class CameraScale : MonoBehaviour
         var referenceHeight =1334 ;
         var referenceWidth = 750;
         int WillUserHeight;
-        // Compares height/width against 750/1334; for a 1080x1920 screen, 1.78 > 0.56, so the
-        // first branch runs.
-        if ((float)Screen.height / Screen.width > (float)referenceWidth / referenceHeight)
+        // Only a screen taller than 1334/750 widens the view: its height at the reference width
+        // over the reference height, e.g. 1125x2436 gives round(750/1125*2436) = 1624, 1624/1334.
+        if ((float)Screen.height / Screen.width > (float)referenceHeight / referenceWidth)
         {
-            // For 1080x1920 this gives round(1334/1080*1920) = 2372, so the scale is 2372/750,
-            // about 3.16.
-            WillUserHeight = (int)Mathf.Round((float)referenceHeight / Screen.width * Screen.height);
+            WillUserHeight = (int)Mathf.Round((float)referenceWidth / Screen.width * Screen.height);
         }
         else
         {
-            WillUserHeight = referenceWidth;
+            WillUserHeight = referenceHeight;
         }
         var vCamera = GetComponent<Camera>();
-        float ScaleNeed =(float)WillUserHeight / 750 ;
+        float ScaleNeed =(float)WillUserHeight / referenceHeight ;
         // Multiplies the current FOV, so it is applied once in Start; running it again would
         // compound the change.
         vCamera.fieldOfView = vCamera.fieldOfView * ScaleNeed;

@@ -111,6 +111,8 @@ public class ImageAnimation : MonoBehaviour
 			}
 		}
 
+		if (iFrame >= FrameCount)
+			return;
 		this.shower.sprite = lSprites[iFrame];
 		this.curFrame = iFrame;
         // Resizes the Image to each sprite, so frames of different sizes change the layout.

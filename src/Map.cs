@@ -26,6 +26,9 @@ public class Map : MapBase
     {
         MyTools.FnDestoryObjGo(Obj_MyObj);
         // Also removes the baked navigation, so it does not outlive the map.
-        Cls_MapMono.cls_BreakNavigation.FnRemoveNavigation();
+        if (Cls_MapMono.cls_BreakNavigation != null)
+        {
+            Cls_MapMono.cls_BreakNavigation.FnRemoveNavigation();
+        }
     }
 }

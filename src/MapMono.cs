@@ -98,13 +98,12 @@ public class MapMono : MonoBehaviour
     void FnStaticMesh()
     {
         // FindObjectsOfType covers every active MeshRenderer in the loaded scenes, not only this
-        // map. Renderers whose parent is named Floor stay separate, and one with no parent throws
-        // here.
+        // map. Renderers whose parent is named Floor stay separate.
         MeshRenderer[] meshRenderers = FindObjectsOfType<MeshRenderer>();
         list_combine = new Dictionary<Material, List<GameObject>>();
         for (int i = 0; i < meshRenderers.Length; i++)
         {
-            if (meshRenderers[i].transform.parent.name != "Floor")
+            if (meshRenderers[i].transform.parent == null || meshRenderers[i].transform.parent.name != "Floor")
             {
                 Add2CombineList(meshRenderers[i]);
             }

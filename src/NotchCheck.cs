@@ -123,7 +123,7 @@ public class NotchCheck : MonoBehaviour
 
         for (int i = 0; i < saveList.Count; i++)
         {
-            if (saveList[i].bindObj != null)
+            if (saveList[i].bindObj != null && !(saveList[i].bindObj is UnityEngine.Object bindUnityObj && bindUnityObj == null))
             {
                 switch (saveList[i].bindPos)
                 {

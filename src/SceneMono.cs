@@ -41,12 +41,12 @@ public class SceneMono : MonoBehaviour
     void FnStaticMesh()
     {
         // Covers every active MeshRenderer in the loaded scenes, not only children. Renderers
-        // whose parent is named Floor are skipped, and one with no parent throws.
+        // whose parent is named Floor are skipped.
         MeshRenderer[] meshRenderers = FindObjectsOfType<MeshRenderer>();
         combineList = new Dictionary<Material, List<GameObject>>();
         for (int i = 0; i < meshRenderers.Length; i++)
         {
-            if (meshRenderers[i].transform.parent.name != "Floor")
+            if (meshRenderers[i].transform.parent == null || meshRenderers[i].transform.parent.name != "Floor")
             {
                 Add2CombineList(meshRenderers[i]);
             }

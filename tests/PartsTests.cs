@@ -114,12 +114,19 @@ public class PartsTests : World
         map.FnClrenMapInfo();
         Frames(1);
         Assert.Equal(new[] { "BuildNavMesh", "RemoveData" }, nav.calls);
+        GameObject bare = Ui("Map");
+        Ui("Floor", Ui("Scene", bare));
+        bare.AddComponent<MapMono>();
+        Map bareMap = new Map();
+        bareMap.InitGos(bare);
+        bareMap.Init(new MapData());
+        bareMap.FnClrenMapInfo();
         GameObject scene = Ui("Scene");
-        MeshRenderer rock = Ui("Rock", scene).AddComponent<MeshRenderer>();
-        rock.sharedMaterial = new Material(Shader.Find("Standard"));
+        MeshRenderer rock = Ui("Rock", scene).AddComponent<MeshRenderer>(), top = Ui("Top").AddComponent<MeshRenderer>();
+        rock.sharedMaterial = top.sharedMaterial = new Material(Shader.Find("Standard"));
         scene.AddComponent<SceneMono>();
         Frames(1);
-        Assert.True(rock.isPartOfStaticBatch);
+        Assert.True(rock.isPartOfStaticBatch && top.isPartOfStaticBatch);
     }
 
     [Fact]
@@ -131,6 +138,14 @@ public class PartsTests : World
         Screen.safeArea = new Rect(0, 0, 1234, 700);
         Frames(1);
         Assert.Equal(new Vector2(-90, -30), rt.anchoredPosition);
+        var gone = (RectTransform)Ui("Gone").transform;
+        gone.gameObject.AddComponent<NotchFitBind>();
+        UnityEngine.Object.Destroy(gone.gameObject);
+        Frames(1);
+        Screen.safeArea = new Rect(0, 0, 1334, 700);
+        Frames(1);
+        Assert.Equal(new Vector2(10, -30), rt.anchoredPosition);
+        Assert.Equal(new Vector2(-100, -50), gone.anchoredPosition);
         NotchCheck n = NotchCheck.Instance;
         Rect r = new Rect(44, 21, 2000, 1100);
         Assert.Equal(new[] { 4f, -21f, -44f, 56f }, new Func<Rect, float, float, float>[] { n.CalcDeltaTop, n.CalcDeltaBottom, n.CalcDeltaLeft, n.CalcDeltaRight }.Select(f => f(r, 2100, 1125)));
@@ -150,7 +165,8 @@ public class PartsTests : World
     [Fact]
     public void J22_CameraScale_TallVsWide()
     {
-        Assert.Equal(60f * 2372 / 750, Fov(1080, 1920), 3);
+        Assert.Equal(60f * 1624 / 1334, Fov(1125, 2436), 3);
+        Assert.Equal(60f, Fov(750, 1334), 3);
         Assert.Equal(60f, Fov(1334, 750), 3);
     }
 
