@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Reflection;
 using DorraRo.AreaGame;
 using QFramework;
 using QFramework.Example;
@@ -192,6 +193,15 @@ public class AreaGameTests : World
         Assert.False(Shown("Img_MagicColliderImage"));
         Assert.Equal("0cm²", Text("Rt_MagicPanel/Txt_Score"));
         Assert.Equal(0, Grade());
+    }
+
+    [Fact]
+    public void Rule_SpawnDecayStopsAtTheRatioOfTheLevelsDifficulty()
+    {
+        Open();
+        AreaGameStarMgrElement mgr = GameHost.Find("AreaGameUI").GetComponent<AreaGameUI>().AreaGameStarMgrElement;
+        mgr.FnInitStartGenerate(AreaGame_Unit.cm, 2, 2, 48);
+        Assert.Equal(4000 / 500, typeof(AreaGameStarMgrElement).GetField("mGenerateReduceNum", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(mgr));
     }
 
     [Fact]

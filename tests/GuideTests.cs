@@ -1,5 +1,8 @@
 using System;
 using System.IO;
+using DorraRo;
+using QFramework;
+using QFramework.Example;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -20,6 +23,13 @@ public class GuideTests : World
     };
 
     GameHost mHost;
+
+    /// <summary>Counts the settlement results sent on the bus.</summary>
+    class Results : QMonoBehaviour
+    {
+        public int Count;
+        protected override void ProcessMsg(int eventId, QMsg msg) { Count++; }
+    }
 
     void Do(string commands, int step = 0)
     {
@@ -66,7 +76,13 @@ public class GuideTests : World
     [Fact]
     public void J14_GuideRunsEveryStepThenTheLevelSettlesAndIsScored()
     {
-        PlayGuide();
+        PlayGuide(15);
+        Results results = new GameObject("Results").AddComponent<Results>();
+        results.RegisterEvents(enuConsoleKey.MjGetResult);
+        Do(Player[15], 16);
+        UIManager.Instance.SendMsg(new QAreaGameMsg(Vector3.zero, (RectTransform)GameHost.Find("AreaGameUI").transform));
+        Do("wait 5");
+        Assert.Equal(1, results.Count);
         string screen = GameHost.Screen();
         Assert.Null(GameHost.Find("NewPlayerGuideUI"));
         Assert.Contains("MjGameEndUI/Rt_Star/Img_Grade3", screen);

@@ -264,6 +264,11 @@ namespace DorraRo.AreaGame
             {
                 Loader.Recycle2Cache();
             }
+            // Releases the material copy made in FnInitData.
+            if (mAreaImage != null)
+            {
+                Destroy(mAreaImage.material);
+            }
         }
     }
 }

@@ -327,9 +327,9 @@ namespace DorraRo.AreaGame
         /// <returns></returns>
         public bool FnConsumePhysical()
         {
-            if (PlayerPhysicalCache.mPhysicalCount <= 0)
+            if (PlayerPhysicalCache.mPhysicalCount < NumConsumePhysical)
             {
-                PlayerPhysicalCache.mPhysicalCount = 0;
+                PlayerPhysicalCache.mPhysicalCount = Mathf.Max(0, PlayerPhysicalCache.mPhysicalCount);
                 return false;
             }
             PlayerPhysicalCache.mPhysicalCount -= NumConsumePhysical;

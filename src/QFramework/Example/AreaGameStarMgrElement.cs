@@ -172,6 +172,7 @@ namespace QFramework.Example
             mLevelId = levelId;
             mAreaUint = unit;
             mAreaDiffcult = diffcultLevel;
+            FnGlobalTableOther();
             mStopGenerate = false;
             mGenerateTimer = mGameTime + mGenerateReduceTimeList[diffcultLevel];
             // 初始化时间信息
@@ -263,8 +264,9 @@ namespace QFramework.Example
             }
             // 生成概率递减终止比
             var tempEndRatio = GlobalDataControl.Instance.GetValueById(1008).TryToFloatOrZero() / 10000;
-            // This uses the ratio at index 0, because mAreaDiffcult is still 0 when Awake runs.
-            // For example, 0.5 divided by 0.1 gives 5 steps; a zero ratio divides by zero.
+            // In Awake mAreaDiffcult is still 0; FnInitStartGenerate runs this again for the
+            // level's difficulty. For example, 0.5 divided by 0.1 gives 5 steps; a zero ratio
+            // divides by zero.
             mGenerateReduceNum = (int)(tempEndRatio / mGenerateReduceRatioList[mAreaDiffcult]); // 计算衰减次数
 
         }

@@ -558,10 +558,11 @@ namespace QFramework.Example
         {
             // Tests only the piece's pivot position, so the game ends as soon as that point enters
             // Rt_AreaScope, whatever part of the piece still sits outside.
-            if (Rt_AreaScope.IsWorldInRectangle(Rt_MagicPanel.position))
+            if (Rt_MagicPanel.gameObject.activeSelf && Rt_AreaScope.IsWorldInRectangle(Rt_MagicPanel.position))
             {
                 Rt_MagicPanel.SetActive(false);
-                // Hiding the piece stops further star collisions on it while settlement runs.
+                // Hiding the piece stops further star collisions on it, and further drags from
+                // settling again, while settlement runs.
                 StartCoroutine(FnGameSettlement());
             }
         }
@@ -636,7 +637,8 @@ namespace QFramework.Example
 
             // 超载爆炸
             GameLogic.Instance.Cls_AudioManager.FnPlayEffect("Audio_knock");
-            // A new material is made on each explosion and applied to this image.
+            // A new material is made on each explosion and applied to this image; it is released
+            // when the image is swapped out on frame 8.
             this.Img_MagicColliderImage.material = new Material(Shader.Find("Xy/UI/White"));
             this.Img_MagicColliderImage.color = new Color(1, 0.9f, 0.28f, 1);
             this.Img_MagicColliderImage.transform.DOScale(1.2f, 0.2f);
@@ -649,6 +651,7 @@ namespace QFramework.Example
                 if (curFrame == 8)
                 {
                     this.Img_MagicColliderImage.SetActive(false);
+                    Destroy(this.Img_MagicColliderImage.material);
                     this.Img_MagicHeiBaiFrame.SetActive(true);
                     this.Img_MagicHeiBaiFrame.GetComponent<UISecquenceFrame>().SetPlay(true, true).SetActive(true);
                     this.Img_MagicHeiBaiFrame.DestroyGameObjAfterDelay(2.5f);

@@ -9,8 +9,8 @@ using DorraRo.AreaGame;
 namespace QFramework.Example
 {
 	/// <summary>
-	/// Drives the tutorial overlay: before each step every highlight is hidden, then only that
-	/// step's highlight is shown.
+	/// Drives the tutorial overlay: before each step every rocker hint and area button is hidden,
+	/// then only that step's is shown. A guide star, once shown, stays in play.
 	/// </summary>
 	public class MjNewPlayerGuideElement : UIElement
 	{
