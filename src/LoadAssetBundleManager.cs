@@ -60,6 +60,10 @@ public class LoadAssetBundleManager
         {
             string man_path = path + "StreamingAssets";
             AssetBundle man_ab = FnLoadBundleByMemory(man_path);
+            if (man_ab == null)
+            {
+                return null;
+            }
             manifest = (AssetBundleManifest)man_ab.LoadAsset("AssetBundleManifest");
             man_ab.Unload(false);//卸载
         }
@@ -91,7 +95,7 @@ public class LoadAssetBundleManager
 
         }
         // Dependencies are loaded before the bundle itself. The caller owns the returned bundle,
-        // which is null when the file is missing.
+        // which is null when its file or the manifest is missing.
         return FnLoadBundleByMemory(path + bundle_name);
     }
     public AssetBundle FnLoadBundleByWWW(string path, Hash128 hash)
