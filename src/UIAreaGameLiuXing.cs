@@ -46,7 +46,7 @@ public class UIAreaGameLiuXing : MonoBehaviour
         {
             alpha = 0;
             selfTrans.localPosition = Vector3.zero;
-            mIntervalTimer = UnityEngine.Random.Range(1f, 5f);
+            mIntervalTimer = UnityEngine.Random.Range(1f, INTERVALTIME);
             selfImage.color = new Color(selfImage.color.r, selfImage.color.g, selfImage.color.b, 0f);
             return;
         }

@@ -71,9 +71,9 @@ namespace DorraRo.AreaGame
         /// </summary>
         public int FnGetRecordPlayerGameCount()
         {
-            int count = PlayerPrefs.GetInt("PLAYERGAMECONST", 0);
+            int count = PlayerPrefs.GetInt(GameConst.PLAYERGAMECONST, 0);
             count++;
-            PlayerPrefs.SetInt("PLAYERGAMECONST", count);
+            PlayerPrefs.SetInt(GameConst.PLAYERGAMECONST, count);
             return count;
         }
 
@@ -214,7 +214,7 @@ namespace DorraRo.AreaGame
             }
             // Substring(1) strips the leading separator; with an empty PlayerDataList, saveTxt is
             // empty and Substring(1) throws.
-            PlayerPrefs.SetString("MjLogicData35111", saveTxt.Substring(1));
+            PlayerPrefs.SetString(GameConst.LOCALINDICATION, saveTxt.Substring(1));
         }
         /// <summary>
         /// 获取所有关卡分数
@@ -255,7 +255,7 @@ namespace DorraRo.AreaGame
                 {
                     // Each level is worth at most 3, so the denominator is 3 per level in the
                     // chapter.
-                    totalScore += 3;
+                    totalScore += (int)AreaGame_Grade.S;
                     playerScore += item.Score;
                 }
             });
@@ -298,7 +298,7 @@ namespace DorraRo.AreaGame
                 // At full stamina the countdown is cleared, so Update stops recovering.
                 PhysicalRecoverTimer = 0;
             }
-            PlayerPrefs.SetString("PhysicalData", PlayerPhysicalCache.ToString());
+            PlayerPrefs.SetString(GameConst.PHYSICALDATA, PlayerPhysicalCache.ToString());
             MyDebug.Log.Invoke($"保存后体力值{PlayerPhysicalCache.mPhysicalCount}");
         }
         /// <summary>
@@ -319,7 +319,7 @@ namespace DorraRo.AreaGame
                 PhysicalRecoverTimer = NumRecoverTime;
                 PlayerPhysicalCache.mPhysicalTime = TimeUtil.GetTimeStamp(true);
             }
-            PlayerPrefs.SetString("PhysicalData", PlayerPhysicalCache.ToString());
+            PlayerPrefs.SetString(GameConst.PHYSICALDATA, PlayerPhysicalCache.ToString());
         }
         /// <summary>
         /// 消费体力
@@ -340,7 +340,7 @@ namespace DorraRo.AreaGame
                 PlayerPhysicalCache.mPhysicalTime = TimeUtil.GetTimeStamp(true);
                 PhysicalRecoverTimer = NumRecoverTime;
             }
-            PlayerPrefs.SetString("PhysicalData", PlayerPhysicalCache.ToString());
+            PlayerPrefs.SetString(GameConst.PHYSICALDATA, PlayerPhysicalCache.ToString());
             return true;
         }
         /// <summary>
@@ -382,9 +382,9 @@ namespace DorraRo.AreaGame
             NumDefaultMaxPhysical = GlobalDataControl.Instance.GetValueById(1012).TryToIntOrZero();
             NumConsumePhysical = GlobalDataControl.Instance.GetValueById(1013).TryToIntOrZero();
             NumRecoverTime = GlobalDataControl.Instance.GetValueById(1014).TryToIntOrZero();
-            if (PlayerPrefs.HasKey("PhysicalData"))
+            if (PlayerPrefs.HasKey(GameConst.PHYSICALDATA))
             {
-                string jsonStr = PlayerPrefs.GetString("PhysicalData");
+                string jsonStr = PlayerPrefs.GetString(GameConst.PHYSICALDATA);
                 PlayerPhysicalCache = JsonUtility.FromJson<PhysicalCache>(jsonStr);
             }
             else
@@ -415,7 +415,7 @@ namespace DorraRo.AreaGame
                     // period already waited is kept.
                     PlayerPhysicalCache.mPhysicalTime += recover * NumRecoverTime;
                 }
-                PlayerPrefs.SetString("PhysicalData", PlayerPhysicalCache.ToString());
+                PlayerPrefs.SetString(GameConst.PHYSICALDATA, PlayerPhysicalCache.ToString());
             }
         }
         /// <summary>
@@ -430,9 +430,9 @@ namespace DorraRo.AreaGame
                 // and crown, so levels missing from the table are dropped.
                 PlayerDataList.Add(new LevelCache { Level = v.Level_Id, Chapter = v.Chapter, FBId = v.Id });
             });
-            if (PlayerPrefs.HasKey("MjLogicData35111"))
+            if (PlayerPrefs.HasKey(GameConst.LOCALINDICATION))
             {
-                var saveDatas = PlayerPrefs.GetString("MjLogicData35111").Split('|');
+                var saveDatas = PlayerPrefs.GetString(GameConst.LOCALINDICATION).Split('|');
                 for (var i = 0; i < saveDatas.Length; i++)
                 {
                     var bufferData = JsonUtility.FromJson<LevelCache>(saveDatas[i]);
@@ -453,9 +453,9 @@ namespace DorraRo.AreaGame
         private void FnReadAudioData()
         {
             GameAudioCache = new AudioCache();
-            if (PlayerPrefs.HasKey("AUDIODATA"))
+            if (PlayerPrefs.HasKey(GameConst.AUDIODATA))
             {
-                GameAudioCache = JsonUtility.FromJson<AudioCache>(PlayerPrefs.GetString("AUDIODATA"));
+                GameAudioCache = JsonUtility.FromJson<AudioCache>(PlayerPrefs.GetString(GameConst.AUDIODATA));
             }
             // Guards against stored JSON that parses to null.
             if (GameAudioCache == null)
@@ -474,14 +474,14 @@ namespace DorraRo.AreaGame
             // The mute flag is inverted when passed to the audio manager, which takes an on/off
             // flag.
             GameLogic.Instance.Cls_AudioManager.FnSetBgOnOff(!GameAudioCache.IsMusicMuteOn);
-            PlayerPrefs.SetString("AUDIODATA", GameAudioCache.ToString());
+            PlayerPrefs.SetString(GameConst.AUDIODATA, GameAudioCache.ToString());
         }
 
         public void FnReversalBgSoundData()
         {
             GameAudioCache.IsSoundMuteOn = !GameAudioCache.IsSoundMuteOn;
             GameLogic.Instance.Cls_AudioManager.FnSetEffectOnOff(!GameAudioCache.IsSoundMuteOn);
-            PlayerPrefs.SetString("AUDIODATA", GameAudioCache.ToString());
+            PlayerPrefs.SetString(GameConst.AUDIODATA, GameAudioCache.ToString());
         }
 
         public void FnRefreshPlayerData(int chapter, int level, int score, bool isGetCrown)
@@ -492,7 +492,7 @@ namespace DorraRo.AreaGame
                 bool isRefresh = false;
                 // The crown is granted only on a full score of 3, and once set it is never
                 // cleared.
-                if (score == 3 && isGetCrown && !curLevelCache.IsGetCrown)
+                if (score == (int)AreaGame_Grade.S && isGetCrown && !curLevelCache.IsGetCrown)
                 {
                     curLevelCache.IsGetCrown = isGetCrown;
                     isRefresh = true;

@@ -340,11 +340,11 @@ namespace QFramework.Example
             // 本关游戏场景数数据埋点
             if (mData.LevelId == 1)
             {
-                SendMsg(new QMjLevelMsg("InTheFirstPass"));
+                SendMsg(new QMjLevelMsg(GameConst.UM_InTheFirstPass));
             }
             else if (mData.LevelId == 2)
             {
-                SendMsg(new QMjLevelMsg("InTheSecondPass"));
+                SendMsg(new QMjLevelMsg(GameConst.UM_InTheSecondPass));
             }
         }
 
@@ -683,7 +683,7 @@ namespace QFramework.Example
                 isGetCrown = (int)mNumTotalScore == (int)mAreaRecord.GeometricArea;
                 if (mData.LevelId == 1)
                 {
-                    SendMsg(new QMjLevelMsg("FinishFirstPass"));
+                    SendMsg(new QMjLevelMsg(GameConst.UM_FinishFirstPass));
                 }
             }
             SendMsg(new QMjLevelMsg((int)grade, (int)enuConsoleKey.MjGetResult, isGetCrown));

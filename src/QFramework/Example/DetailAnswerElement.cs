@@ -2,6 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
+using DorraRo;
 
 namespace QFramework.Example
 {
@@ -20,7 +21,7 @@ namespace QFramework.Example
 			{
 				gameObject.SetActive(false);
 				SendMsg(new QMjLevelMsg(false));
-				this.SendEvent<int>(3006);
+				this.SendEvent<enuConsoleKey>(enuConsoleKey.MjGameContinue);
 			} , true);					
 		}
 

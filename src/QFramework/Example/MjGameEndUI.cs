@@ -113,7 +113,7 @@ namespace QFramework.Example
 
             // Only a score of exactly 3 selects the full-clear banner; higher scores still use the
             // other banner.
-            bool isWinAll = this.mData.Score == 3;
+            bool isWinAll = this.mData.Score == (int)AreaGame_Grade.S;
             this.Img_Success.sprite = AtlasManager.Instance.FnGetSprite("DLMJAtlas", isWinAll ? "mj_tg_wmgg" : "mj_tg_gxgg");
             this.Img_Success.SetNativeSize();
 

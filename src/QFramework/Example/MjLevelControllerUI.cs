@@ -178,7 +178,7 @@ namespace QFramework.Example
 			if (MjLogicData.Instance.Is_ShowGameBox)
 				UIMgr.OpenPanel("UIGameBox", UILevel.Const);
 
-			SendMsg(new QMjLevelMsg("StartGame"));
+			SendMsg(new QMjLevelMsg(GameConst.UM_StartGame));
 		}
 
 		protected override void RegisterUIEvent()
@@ -454,7 +454,7 @@ namespace QFramework.Example
 
 			SendMsg(new QMjLevelMsg(true));
 			// Stamina is consumed only for a zero-score finish; a scoring run keeps it.
-			if (score == 0)
+			if (score == (int)AreaGame_Grade.Error)
 				PlayerMjLogicData.FnConsumePhysical();
 		}
 

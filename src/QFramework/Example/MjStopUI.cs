@@ -47,7 +47,7 @@ namespace QFramework.Example
 				// while the pause panel is still showing.
 				CloseSelf();
 				SendMsg(new QMjLevelMsg(false));
-				this.SendEvent<int>(3006);
+				this.SendEvent<enuConsoleKey>(enuConsoleKey.MjGameContinue);
 			});
 			// Level select closes this panel and the area game UI, then opens the box panel before
 			// sending the level message.

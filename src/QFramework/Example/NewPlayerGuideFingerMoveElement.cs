@@ -35,7 +35,7 @@ namespace QFramework.Example
 			Tr_Finger1.position += moveForward * Time.deltaTime * mSpeed / MOVETIME;
 			if (Timer <= 0)
 			{
-				Timer = 1;
+				Timer = MOVETIME;
 				// The vector is recomputed on each loop, so targets that move are followed.
 				moveForward = endRect.position - startRect.position;
 				Tr_Finger1.position = startRect.position;

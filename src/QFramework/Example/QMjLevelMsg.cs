@@ -1,6 +1,7 @@
 using System;
 using QFramework.Example;
 using UnityEngine;
+using DorraRo;
 using DorraRo.Extension;
 
 namespace QFramework.Example
@@ -15,18 +16,18 @@ namespace QFramework.Example
         /// Each constructor tags the message with a fixed event id (3009, 3010, 3001, 3019, 3020)
         /// that receivers switch on, so ids must stay in step with the handlers.
         /// </summary>
-        public QMjLevelMsg(Type type) : base(3009)
+        public QMjLevelMsg(Type type) : base((int)enuConsoleKey.MjChangeElement)
         {
             OpenMjElement = type;
         }
 
-        public QMjLevelMsg(Type type, int chapter) : base(3010)
+        public QMjLevelMsg(Type type, int chapter) : base((int)enuConsoleKey.MjSelectChapter)
         {
             OpenMjElement = type;
             Chapter = chapter;
         }
 
-        public QMjLevelMsg(LevelCache level) : base(3001)
+        public QMjLevelMsg(LevelCache level) : base((int)enuConsoleKey.MjStartGame)
         {
             Level = level;
         }
@@ -51,14 +52,14 @@ namespace QFramework.Example
             get; set;
         }
 
-        public QMjLevelMsg(string umengStatus) : base(3019)
+        public QMjLevelMsg(string umengStatus) : base((int)enuConsoleKey.MjUmengStatus)
         {
             UmengStatus = umengStatus;
         }
 
         public bool ActiveBanner;
 
-        public QMjLevelMsg(bool activeBanner) : base(3020)
+        public QMjLevelMsg(bool activeBanner) : base((int)enuConsoleKey.ReqBannerAd)
         {
             ActiveBanner = activeBanner;
         }

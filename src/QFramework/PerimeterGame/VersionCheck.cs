@@ -146,14 +146,14 @@ namespace QFramework.PerimeterGame
                                 Str_LocalVersion = loaclVersion.ver.ToString(),
                                 OnCancel = ()=> 
                                 {
-                                    UIMgr.ClosePanel("UIHotFixCheck");
+                                    UIMgr.ClosePanel(UIHotFixCheck.NAME);
                                     GetComponent<GameLogic>().Enable();
                                 },
                                 OnOk = ()=> versionCheckStartegy.UpdateRes(serverVersion, () =>
                                 {
                                     ILKit.LoadDLLFromStreammingAssetsPath = false;
                                     ResKit.LoadResFromStreammingAssetsPath = false;
-                                    UIMgr.ClosePanel("UIHotFixCheck");
+                                    UIMgr.ClosePanel(UIHotFixCheck.NAME);
                                     GetComponent<GameLogic>().Enable();
                                 })
                            
