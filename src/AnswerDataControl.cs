@@ -33,10 +33,10 @@ public class AnswerDataControl
         for (int i = 2; i < arr_data.Length; i++)//第2行才是真正的数据，第0行是参数，第1个是备注，备注不要
         {
             string[] valueArray = arr_data[i];
-            AnswerData cardData = new AnswerData();
-            cardData.ParseData(paramArray, valueArray);
+            AnswerData answerData = new AnswerData();
+            answerData.ParseData(paramArray, valueArray);
             // Add throws on a repeated id, so ids in the Answer table must be unique.
-            dic_AllAnswerData.Add(cardData.GetKey(), cardData);
+            dic_AllAnswerData.Add(answerData.GetKey(), answerData);
         }
         
     }

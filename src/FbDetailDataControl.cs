@@ -30,10 +30,10 @@ public class FbDetailDataControl
         for (int i = 2; i < arr_data.Length; i++)//第2行才是真正的数据，第0行是参数，第1个是备注，备注不要
         {
             string[] valueArray = arr_data[i];
-            FbDetailData cardData = new FbDetailData();
-            cardData.ParseData(paramArray, valueArray);
+            FbDetailData fbDetailData = new FbDetailData();
+            fbDetailData.ParseData(paramArray, valueArray);
             // A repeated id throws on Add and stops the load.
-            dic_AllFbDetailData.Add(cardData.GetKey(), cardData);
+            dic_AllFbDetailData.Add(fbDetailData.GetKey(), fbDetailData);
         }
     }
 

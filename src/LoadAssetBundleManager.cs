@@ -71,17 +71,17 @@ public class LoadAssetBundleManager
 
         for (int i = 0; i < dependsBundle.Length; i++)
         {
-            string data = path + dependsBundle[i];
+            string dependPath = path + dependsBundle[i];
             // Font, UI atlas and render texture bundles are loaded once and kept. Every other
             // dependency is loaded again on each call and collected in tempDependsAb.
             if (dependsBundle[i].Contains("font/") ||
                 dependsBundle[i].Contains("ui_atlas/") ||
                 dependsBundle[i].Contains("rendertexture/"))
             {
-                if (!dependsAssetBundle_dic.ContainsKey(data))
+                if (!dependsAssetBundle_dic.ContainsKey(dependPath))
                 {
                     AssetBundle temp_ab = FnLoadBundleByMemory(path + dependsBundle[i]);
-                    dependsAssetBundle_dic.Add(data, temp_ab);
+                    dependsAssetBundle_dic.Add(dependPath, temp_ab);
                 }
             }
             else
@@ -203,11 +203,11 @@ public class LoadAssetBundleManager
         www.Dispose();
 
         // Dependency bundles stay loaded until the main bundle is done, then they are unloaded.
-        foreach (AssetBundle abss in abs)
+        foreach (AssetBundle dependAb in abs)
         {
-            if (abss != null)
+            if (dependAb != null)
             {
-                abss.Unload(false);//卸载
+                dependAb.Unload(false);//卸载
             }
         }
     }

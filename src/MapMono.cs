@@ -10,7 +10,7 @@ public class MapMono : MonoBehaviour
     private MeshRenderer[] arr_mesh_renders;
     private SkinnedMeshRenderer[] arr_skinmesh_renders;
     private Animator[] arr_animators;
-    private Dictionary<Material, List<GameObject>> list_combine;
+    private Dictionary<Material, List<GameObject>> dic_combine;
     private GameObject obj_meshRoot;
 
     public Map Cls_Map;
@@ -100,7 +100,7 @@ public class MapMono : MonoBehaviour
         // FindObjectsOfType covers every active MeshRenderer in the loaded scenes, not only this
         // map. Renderers whose parent is named Floor stay separate.
         MeshRenderer[] meshRenderers = FindObjectsOfType<MeshRenderer>();
-        list_combine = new Dictionary<Material, List<GameObject>>();
+        dic_combine = new Dictionary<Material, List<GameObject>>();
         for (int i = 0; i < meshRenderers.Length; i++)
         {
             if (meshRenderers[i].transform.parent == null || meshRenderers[i].transform.parent.name != "Floor")
@@ -109,12 +109,12 @@ public class MapMono : MonoBehaviour
             }
         }
 
-        int indexxx = 0;
+        int groupIndex = 0;
         // One combine call per material group.
-        foreach (var item in list_combine)
+        foreach (var item in dic_combine)
         {
-            indexxx++;
-            FnCreateStaticMesh(item.Value, indexxx);
+            groupIndex++;
+            FnCreateStaticMesh(item.Value, groupIndex);
         }
     }
 
@@ -143,10 +143,10 @@ public class MapMono : MonoBehaviour
     private void Add2CombineList(MeshRenderer mr)
     {
         // Groups objects by shared material, so each material gets one list.
-        if (!list_combine.ContainsKey(mr.sharedMaterial))
+        if (!dic_combine.ContainsKey(mr.sharedMaterial))
         {
-            list_combine.Add(mr.sharedMaterial, new List<GameObject>());
+            dic_combine.Add(mr.sharedMaterial, new List<GameObject>());
         }
-        list_combine[mr.sharedMaterial].Add(mr.gameObject);
+        dic_combine[mr.sharedMaterial].Add(mr.gameObject);
     }
 }

@@ -34,10 +34,10 @@ public class MjFBDataControl
         for (int i = 2; i < _arrStr.Length; i++)
         {
             string[] iStr_Row = _arrStr[i];
-            MjFBData _questData = new MjFBData();
-            _questData.ParseData(_header_name, iStr_Row);
+            MjFBData _fbData = new MjFBData();
+            _fbData.ParseData(_header_name, iStr_Row);
             // Add throws on a duplicate id, so every row needs a unique id.
-            dic_AllFBData.Add(_questData.GetKey(), _questData);
+            dic_AllFBData.Add(_fbData.GetKey(), _fbData);
         }
     }
 

@@ -34,10 +34,10 @@ public class MonsterDataControl
         for (int i = 2; i < _arrStr.Length; i++)
         {
             string[] iStr_Row = _arrStr[i];
-            MonsterData _shopData = new MonsterData();
-            _shopData.ParseData(_header_name, iStr_Row);
+            MonsterData _monsterData = new MonsterData();
+            _monsterData.ParseData(_header_name, iStr_Row);
             // A duplicate id throws and aborts the whole load.
-            dic_AllMonsterData.Add(_shopData.GetKey(), _shopData);
+            dic_AllMonsterData.Add(_monsterData.GetKey(), _monsterData);
         }
     }
 

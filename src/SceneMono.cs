@@ -52,11 +52,11 @@ public class SceneMono : MonoBehaviour
             }
         }
 
-        int indexxx = 0;
+        int groupIndex = 0;
         foreach (var item in combineList)
         {
-            indexxx++;
-            CreateStaticMesh(item.Value, indexxx);
+            groupIndex++;
+            CreateStaticMesh(item.Value, groupIndex);
         }
     }
 

@@ -29,9 +29,9 @@ public class TalkDataControl
         for (int i = 2; i < _arrStr.Length; i++)
         {
             string[] iStr_Row = _arrStr[i];
-            TalkData _petData = new TalkData();
-            _petData.ParseData(_header_name, iStr_Row);
-            dic_AllNpcTalkData.Add(_petData.GetKey(), _petData);
+            TalkData _talkData = new TalkData();
+            _talkData.ParseData(_header_name, iStr_Row);
+            dic_AllNpcTalkData.Add(_talkData.GetKey(), _talkData);
         }
     }
 

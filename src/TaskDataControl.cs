@@ -30,9 +30,9 @@ public class TaskDataControl
         for (int i = 2; i < _arrStr.Length; i++)
         {
             string[] iStr_Row = _arrStr[i];
-            TaskData _petData = new TaskData();
-            _petData.ParseData(_header_name, iStr_Row);
-            dic_AllTaskData.Add(_petData.GetKey(), _petData);
+            TaskData _taskData = new TaskData();
+            _taskData.ParseData(_header_name, iStr_Row);
+            dic_AllTaskData.Add(_taskData.GetKey(), _taskData);
         }
     }
 

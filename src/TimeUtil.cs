@@ -7,11 +7,11 @@ public static class TimeUtil
     static readonly long sStartMs = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() - (long)(Time.realtimeSinceStartup * 1000);
 
     /// <summary>
-    /// 当前Unix时间戳：bflag为true时单位秒，否则毫秒
+    /// 当前Unix时间戳：inSeconds为true时单位秒，否则毫秒
     /// </summary>
-    public static int GetTimeStamp(bool bflag)
+    public static int GetTimeStamp(bool inSeconds)
     {
         long ms = sStartMs + (long)(Time.realtimeSinceStartup * 1000);
-        return (int)(bflag ? ms / 1000 : ms);
+        return (int)(inSeconds ? ms / 1000 : ms);
     }
 }

@@ -77,9 +77,9 @@ namespace DorraRo.AreaGame
                     // Only the last text's font size survives the loop, and FnHandleText scales
                     // every text from that one value.
                     OriginTextSize = txtGroup[i].fontSize;
-                    var combiner = txtGroup[i].gameObject.AddComponent<ContentSizeFitter>();
-                    combiner.verticalFit = ContentSizeFitter.FitMode.MinSize;
-                    combiner.horizontalFit = ContentSizeFitter.FitMode.MinSize;
+                    var fitter = txtGroup[i].gameObject.AddComponent<ContentSizeFitter>();
+                    fitter.verticalFit = ContentSizeFitter.FitMode.MinSize;
+                    fitter.horizontalFit = ContentSizeFitter.FitMode.MinSize;
                 }
             }
 
@@ -144,8 +144,8 @@ namespace DorraRo.AreaGame
             }
             // Snap to the exact target depth, because the last frame of the loop can stop short of
             // uv.
-            float all = FnGetGreatPixelRatioOfV(uv, opacityPixel, mAreaImage.sprite.texture);
-            mAreaImage.material.SetFloat("_UpToDepth", all);
+            float targetDepth = FnGetGreatPixelRatioOfV(uv, opacityPixel, mAreaImage.sprite.texture);
+            mAreaImage.material.SetFloat("_UpToDepth", targetDepth);
             GameLogic.Instance.Cls_AudioManager.FnStopEffect("Audio_Storing");
             //播放跑马灯结束后的音效
             yield return new WaitForSeconds(0.1f);
@@ -179,7 +179,7 @@ namespace DorraRo.AreaGame
             {
                 // This flicker never ends; it keeps running until the object is destroyed or its
                 // coroutines are stopped.
-                StartCoroutine(FnFlickerImage(all));
+                StartCoroutine(FnFlickerImage(targetDepth));
                 //等闪烁1秒后继续游戏
                 yield return new WaitForSeconds(1.0f);
             }

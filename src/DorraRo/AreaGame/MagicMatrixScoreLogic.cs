@@ -93,24 +93,24 @@ namespace DorraRo.AreaGame
             transform.Find("Txt_Size").GetComponent<Text>().text = convertScore.ToString();
             transform.Find("Txt_Unit").GetComponent<Text>().text = unit.ToString() + '²';
             //设置最初始的坐标点
-            Vector3[] vs = new Vector3[4];
-            (transform.parent as RectTransform).GetWorldCorners(vs);
+            Vector3[] corners = new Vector3[4];
+            (transform.parent as RectTransform).GetWorldCorners(corners);
             // Corners come in the order bottom-left, top-left, top-right, bottom-right, so the
             // spawn point is a random x along the top edge.
-            float x = Random.Range(vs[1].x, vs[2].x);
-            Vector3 initStarPos = vs[1];
+            float x = Random.Range(corners[1].x, corners[2].x);
+            Vector3 initStarPos = corners[1];
             initStarPos.x = x;
             transform.position = initStarPos;
 
             float endPer = FnGetEndRatio();
             // Config 1009 is in units of 1/10000 of the parent's width; 2000 lets the end x land
             // within ±20% of the start, clamped to the parent.
-            float endLeft = x - endPer * (vs[3].x - vs[0].x);
-            float endRight = x + endPer * (vs[3].x - vs[0].x);
-            float left = Mathf.Max(endLeft, vs[0].x);
-            float right = Mathf.Min(endRight, vs[3].x);
+            float endLeft = x - endPer * (corners[3].x - corners[0].x);
+            float endRight = x + endPer * (corners[3].x - corners[0].x);
+            float left = Mathf.Max(endLeft, corners[0].x);
+            float right = Mathf.Min(endRight, corners[3].x);
             x = Random.Range(left, right);
-            Vector3 endPos = new Vector3(x, vs[0].y, vs[0].z);
+            Vector3 endPos = new Vector3(x, corners[0].y, corners[0].z);
             //计算方向向量
             mFryDir = (endPos - initStarPos).normalized;
             //初始化数据
@@ -170,10 +170,10 @@ namespace DorraRo.AreaGame
             {
                 return 0;
             }
-            float pro = FnGetUnitConversioProbability(difficultLevel);
-            if (pro > 0)
+            float probability = FnGetUnitConversioProbability(difficultLevel);
+            if (probability > 0)
             {
-                if (Random.value < pro)
+                if (Random.value < probability)
                 {
                     switch (unit)
                     {

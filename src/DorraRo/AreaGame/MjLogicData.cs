@@ -232,15 +232,15 @@ namespace DorraRo.AreaGame
         /// <returns></returns>
         public int FnGetAllPlayerCrown()
         {
-            int scrow = 0;
+            int crownCount = 0;
             PlayerDataList.ForEach(item =>
             {
                 if (item.IsGetCrown)
                 {
-                    scrow++;
+                    crownCount++;
                 }
             });
-            return scrow;
+            return crownCount;
         }
         /// <summary>
         /// 获取章节中获取的分数总数

@@ -102,25 +102,25 @@ namespace QFramework.Example
                     item.NextRangeMaxTime = curRangeMaxTime;
                     item.GenerateNum++;
                     // 生成星星得分
-                    var temp = new List<float>();
+                    var scoreRange = new List<float>();
                     var curScore = 0;
-                    if (GlobalDataControl.Instance.GetFloatValueBySplit(1001, item.PrefabStarType.FnGetStarIndex(), ',', temp, 2))
+                    if (GlobalDataControl.Instance.GetFloatValueBySplit(1001, item.PrefabStarType.FnGetStarIndex(), ',', scoreRange, 2))
                     {
                         // A star type whose minimum score is above the level's score cap is
                         // skipped. Its timers have already moved on, so it keeps being skipped on
                         // later turns.
-                        if (temp[0] > mMaxScore)
+                        if (scoreRange[0] > mMaxScore)
                         {
                             return;
                         }
                         else
                         {
-                            temp[1] = Mathf.Min(temp[1], mMaxScore);
+                            scoreRange[1] = Mathf.Min(scoreRange[1], mMaxScore);
                         }
                         // The int overload excludes its upper bound, so the +1 makes the
                         // configured maximum reachable. When the config read fails, the star
                         // spawns with a score of 0.
-                        curScore = Random.Range((int)temp[0], (int)temp[1] + 1);
+                        curScore = Random.Range((int)scoreRange[0], (int)scoreRange[1] + 1);
                     }
                     // 实例化物体
                     item.StarPool.Allocate().FnStartInit(mAreaUint, mAreaDiffcult, curScore);
@@ -157,8 +157,8 @@ namespace QFramework.Example
             this.SetActive(true);
 
             // 初始化积分上限
-            var temp = GlobalDataControl.Instance.GetValueById(1018).Split('|');
-            foreach (var item in temp)
+            var levelIds = GlobalDataControl.Instance.GetValueById(1018).Split('|');
+            foreach (var item in levelIds)
             {
                 if (item.Equals(levelId.ToString()))
                 {

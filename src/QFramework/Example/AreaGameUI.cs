@@ -51,13 +51,13 @@ namespace QFramework.Example
 
         protected override void ProcessMsg(int eventId, QMsg msg)
         {
-            // Only the branches that read QMsg need it to be a QAreaGameMsg; events such as
+            // Only the branches that read areaMsg need it to be a QAreaGameMsg; events such as
             // MjGameContinue or MjGuideEnd never touch it.
-            var QMsg = (msg as QAreaGameMsg);
+            var areaMsg = (msg as QAreaGameMsg);
             switch (eventId)
             {
                 case (int)enuConsoleKey.MjDraging:
-                    FnDragingRcv(QMsg.DragVector);
+                    FnDragingRcv(areaMsg.DragVector);
                     break;
 
                 case (int)enuConsoleKey.MjGameContinue:
@@ -65,10 +65,10 @@ namespace QFramework.Example
                     break;
 
                 case (int)enuConsoleKey.MjStarColliderResult:
-                    FnColliderRcv(QMsg.ColliderTrans, QMsg.ColliderStar, QMsg.StarScroe);
+                    FnColliderRcv(areaMsg.ColliderTrans, areaMsg.ColliderStar, areaMsg.StarScroe);
                     break;
                 case (int)enuConsoleKey.MjGuideDraging:
-                    FnGuideDragingRcv(QMsg.DragVector, QMsg.DragScopeRect);
+                    FnGuideDragingRcv(areaMsg.DragVector, areaMsg.DragScopeRect);
                     break;
                 case (int)enuConsoleKey.MjGuideEnd:
                     mData.NewPlayerGuide = false;
@@ -581,12 +581,12 @@ namespace QFramework.Example
             var referBounds = RectTransformUtility.CalculateRelativeRectTransformBounds(referRect);
             var checkBounds = RectTransformUtility.CalculateRelativeRectTransformBounds(referRect, checkRect);
             var result = Vector2.zero;
-            var deltaMin = checkBounds.min.x - referBounds.min.x;
-            var deltaMax = checkBounds.min.y - referBounds.min.y;
-            result += new Vector2(Mathf.Min(deltaMin, 0), Mathf.Min(deltaMax, 0));
-            deltaMin = checkBounds.max.x - referBounds.max.x;
-            deltaMax = checkBounds.max.y - referBounds.max.y;
-            result += new Vector2(Mathf.Max(deltaMin, 0), Mathf.Max(deltaMax, 0));
+            var deltaX = checkBounds.min.x - referBounds.min.x;
+            var deltaY = checkBounds.min.y - referBounds.min.y;
+            result += new Vector2(Mathf.Min(deltaX, 0), Mathf.Min(deltaY, 0));
+            deltaX = checkBounds.max.x - referBounds.max.x;
+            deltaY = checkBounds.max.y - referBounds.max.y;
+            result += new Vector2(Mathf.Max(deltaX, 0), Mathf.Max(deltaY, 0));
             return result;
         }
 
@@ -713,10 +713,10 @@ namespace QFramework.Example
             // 等级从高到低
             for (int i = mGradeFaultTolerantList.Count - 1; i >= 0; i--)
             {
-                var args = mGradeFaultTolerantList[i];
+                var tolerance = mGradeFaultTolerantList[i];
                 // With tolerances 0.2 and 0.05, a ratio of 0.97 gives grade 2 and 0.85 gives grade
                 // 1.
-                if (ratio <= 1 && ratio >= (1 - args))
+                if (ratio <= 1 && ratio >= (1 - tolerance))
                 {
                     return (AreaGame_Grade)(i + 1);
                 }

@@ -403,12 +403,12 @@ namespace QFramework.Example
 			var asset = MjFBDataControl.Insance.FnGetAsset(levelCache.Chapter, levelCache.Level);
 			string assetName = asset.SubjectId;
 			string detailAsset = asset.DetailedAnswerAsset;
-			int level = MjFBDataControl.Insance.FnGetDifficult(levelCache.Chapter, levelCache.Level);
+			int difficultLevel = MjFBDataControl.Insance.FnGetDifficult(levelCache.Chapter, levelCache.Level);
 
 			UIManager.Instance.OpenUI<AreaGameUI>(UILevel.Common,
 				new AreaGameUIData()
 				{
-					DifficultLevel = level,
+					DifficultLevel = difficultLevel,
 					AssetName = assetName,
 					NewPlayerGuide = FnIsNewPlayerGuideCondition(levelCache),
 					DetailAnswerAsset = detailAsset,

@@ -64,10 +64,10 @@ namespace QFramework.Example
 		/// Must be called before the guide reaches Step2 or Step8, since those steps read
 		/// Obj_StartTitle and Rt_MagicPanel.
 		/// </summary>
-		public void FnSetNewPlayerGuide(RectTransform collection,GameObject startObj,bool isNewPlayerGuide)
+		public void FnSetNewPlayerGuide(RectTransform magicPanel,GameObject startObj,bool isNewPlayerGuide)
 		{
 			gameObject.SetActive(isNewPlayerGuide);
-			Rt_MagicPanel = collection;
+			Rt_MagicPanel = magicPanel;
 			Obj_StartTitle = startObj;
 		}
 

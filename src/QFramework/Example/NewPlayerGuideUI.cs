@@ -107,7 +107,7 @@ namespace QFramework.Example
 
 			//遮罩开关
 			Img_HollowOut.raycastTarget = guideData.MaskEnable == 1;
-			bool first = guideData.HollowOutClick == 1;
+			bool isClickThrough = guideData.HollowOutClick == 1;
 			//是否下一步生效
 			Img_Mask.raycastTarget = CurrentStepData.NextStepType == 1;
 
@@ -116,11 +116,11 @@ namespace QFramework.Example
 			if (!string.IsNullOrEmpty(guideData.HollowOutPath))
 			{
 				RectTransform rt = GuideGameTrans.GetComponentInChildByName<Transform>(guideData.HollowOutPath) as RectTransform;
-				Img_HollowOut.FnSetHollowOut(rt, first);
+				Img_HollowOut.FnSetHollowOut(rt, isClickThrough);
 			}
 			else
 			{
-				Img_HollowOut.FnSetHollowOut(null, first);
+				Img_HollowOut.FnSetHollowOut(null, isClickThrough);
 			}
 
 			//描述
