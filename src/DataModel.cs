@@ -43,8 +43,7 @@ public abstract class DataModel
         {
             chr = '.';
         }
-        string[] strArr = str.Split(chr);
-        return strArr;
+        return str.Split(chr);
     }
 
     /// <summary>

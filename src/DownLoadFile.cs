@@ -16,11 +16,10 @@ public class DownLoadFile
     {
         OnDownloadProgressEvent -= Debuglog;
         OnDownloadProgressEvent += Debuglog;
-        string serverurl = url;
         //开始分包下载
         if (!File.Exists(desFileName))
         {
-            UnityWebRequest remoteRequest = UnityWebRequest.Get(serverurl);
+            UnityWebRequest remoteRequest = UnityWebRequest.Get(url);
             yield return remoteRequest.SendWebRequest();
             if (remoteRequest.isHttpError || remoteRequest.isNetworkError)
             {
@@ -30,7 +29,6 @@ public class DownLoadFile
             if (remoteRequest.isDone)
             {
                 int packLength = 20480;
-                byte[] ns = remoteRequest.downloadHandler.data;
                 int nReadSize = 0;
                 byte[] nbytes = new byte[packLength];
                 using (FileStream fileStream = new FileStream(desFileName, FileMode.OpenOrCreate, FileAccess.ReadWrite))

@@ -50,7 +50,7 @@ public class FBDifficultyData : DataModel
                 // subjectId is "subjectType|subjectId", for example "1|42" gives type 1 and id 42.
                 // A single value or an empty cell throws at subjectId[1].
                 int[] subjectId = ParseIntArray(param_values[i], '|');
-                int_SubjectType = (int)subjectId[0];
+                int_SubjectType = subjectId[0];
                 int_SubjectId = subjectId[1];
             }
             else if (param_name[i].Equals("gameLevel"))

@@ -59,7 +59,7 @@ public class FbDetailData : DataModel
                 // typeLevel is "type|level", for example "2|5" gives type 2 and level 5. A single
                 // value or an empty cell throws at fbtype[1].
                 int[] fbtype = ParseIntArray(param_values[i], '|');
-                int_FbType = (int)fbtype[0];
+                int_FbType = fbtype[0];
                 int_FbLevel = fbtype[1];
             }
         }

@@ -130,8 +130,7 @@ public class LoadAssetBundleManager
     }
     public AssetBundle FnLoadBundleByFile(string path)
     {
-        AssetBundle ab = AssetBundle.LoadFromFile(path);
-        return ab;
+        return AssetBundle.LoadFromFile(path);
     }
     /// <summary>
     /// 协程加载Bun

@@ -74,7 +74,6 @@ public class XPageScrollRect : ScrollRect
 
     private void PageTuningBySpeed()                                //滑动速度过快则换页
     {
-        Vector2 dis = EndPoint - StartPoint;
         if (velocity.x < -MinSpeedToTurningPage)
         {
             CurPage = Mathf.Min(CurPage + 1, PageCount - 1);

@@ -384,8 +384,7 @@ namespace DorraRo.AreaGame
             NumRecoverTime = GlobalDataControl.Instance.GetValueById(1014).TryToIntOrZero();
             if (PlayerPrefs.HasKey(GameConst.PHYSICALDATA))
             {
-                string jsonStr = PlayerPrefs.GetString(GameConst.PHYSICALDATA);
-                PlayerPhysicalCache = JsonUtility.FromJson<PhysicalCache>(jsonStr);
+                PlayerPhysicalCache = JsonUtility.FromJson<PhysicalCache>(PlayerPrefs.GetString(GameConst.PHYSICALDATA));
             }
             else
             {

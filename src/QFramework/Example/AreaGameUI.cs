@@ -331,8 +331,7 @@ namespace QFramework.Example
 
             // 面板弹出动画
             this.transform.localScale = Vector3.zero;
-            var tweener = transform.DOScale(1, 0.1f);
-            tweener.OnComplete(FnOnShowCompleted);
+            transform.DOScale(1, 0.1f).OnComplete(FnOnShowCompleted);
 
             // 展示区域
             this.AreaShowElement.FnDoShowAndNoBg(mAreaRecord, mData.NewPlayerGuide);

@@ -102,8 +102,7 @@ namespace QFramework.Example
             // views reuse one set of grade images.
             this.Rt_Star.position = this.Rt_SuccStarPos.position;
 
-            var effect = this.Loader.LoadSync<GameObject>("SuccessEffect");
-            GameObject.Instantiate(effect, this.Rt_SuccessEffect);
+            GameObject.Instantiate(this.Loader.LoadSync<GameObject>("SuccessEffect"), this.Rt_SuccessEffect);
 
             // Star n uses sprite suffix 1 when Score >= n, otherwise 2; for example Score 2 gives
             // 1, 1, 2.

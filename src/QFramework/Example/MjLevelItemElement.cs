@@ -40,7 +40,6 @@ namespace QFramework.Example
 		{
 			BindLevelCache = levelCache;
 			var level = levelCache.Level;
-			var chapter = levelCache.Chapter;
 			var star = levelCache.Score;
 			Txt_Level.text = $"{level}";
 			Img_Grade1.sprite = AtlasManager.Instance.FnGetSprite("DLMJAtlas", $"gk_xingxing" + (star >= 1 ? 1 : 2));

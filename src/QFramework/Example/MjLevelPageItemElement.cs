@@ -50,7 +50,7 @@ namespace QFramework.Example
 				{
 					//创建一个空的占位物体，保持布局
 					var emptyGo = new GameObject("instead");
-					var rt = emptyGo.AddComponent<RectTransform>();
+					emptyGo.AddComponent<RectTransform>();
 					emptyGo.transform.SetParent(transform);
 
 				}

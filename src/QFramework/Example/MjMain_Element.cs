@@ -76,8 +76,7 @@ namespace QFramework.Example
 		float mSpeed = 300f;
 		void Update()
 		{
-			var target = Rt_FengChe;
-			target.localEulerAngles += new Vector3(0f, 0f, Time.deltaTime * mSpeed);
+			Rt_FengChe.localEulerAngles += new Vector3(0f, 0f, Time.deltaTime * mSpeed);
 		}
 		protected override void OnBeforeDestroy()
 		{

@@ -363,8 +363,7 @@ namespace QFramework.PerimeterGame
              Const.list_postAppInfo = new List<string>();
              for (int i = 0; i < version.links.Count; i++)
              {
-                 string strTemp = version.links[i].name + "|" + version.links[i].icon + "|" + version.links[i].link;
-                 Const.list_postAppInfo.Add(strTemp);
+                 Const.list_postAppInfo.Add(version.links[i].name + "|" + version.links[i].icon + "|" + version.links[i].link);
              }
         }
 
