@@ -7,7 +7,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Playing a level (J7, J8, J9, J10, J13) through the start's GameHost, then the rules they rest on.
+// Playing a level through the start's GameHost, then the rules it rests on.
 // Exact totals are fed the way a star reports its contact: its QAreaGameMsg to the UIManager.
 [Collection("game")]
 public class AreaGameTests : World
@@ -52,7 +52,7 @@ public class AreaGameTests : World
     static int Grade() { return Enumerable.Range(1, 3).Count(i => Sprite("MjGameEndUI/Rt_Star/Img_Grade" + i) == "js_xingxing1"); }
 
     [Fact]
-    public void J7_FirstDragStartsStarsACaughtStarScoresAndSettlingSaves()
+    public void FirstDragStartsStarsACaughtStarScoresAndSettlingSaves()
     {
         Open();
         Assert.True(Shown("AreaGameUI/Rt_StartTitle"));
@@ -74,7 +74,7 @@ public class AreaGameTests : World
     }
 
     [Fact]
-    public void J8_EndPanelShowsSuccessOrFailureAndItsButtonsLead()
+    public void EndPanelShowsSuccessOrFailureAndItsButtonsLead()
     {
         Open();
         Hit(48);
@@ -97,7 +97,7 @@ public class AreaGameTests : World
     }
 
     [Fact]
-    public void J9_PauseFreezesStarsContinueResumesAndMarksFollowTheButtons()
+    public void PauseFreezesStarsContinueResumesAndMarksFollowTheButtons()
     {
         Open();
         Run($"drag {Pad} 10 0", "wait 2", "tap Btn_Stop");
@@ -114,7 +114,7 @@ public class AreaGameTests : World
     }
 
     [Fact]
-    public void J10_StaminaIsSpentRecoveredAndRefilledByVideo()
+    public void StaminaIsSpentRecoveredAndRefilledByVideo()
     {
         Open();
         Settle();
@@ -142,7 +142,7 @@ public class AreaGameTests : World
     }
 
     [Fact]
-    public void J13_DetailAnswerPausesShowsTheAnswerAndClosingResumes()
+    public void DetailAnswerPausesShowsTheAnswerAndClosingResumes()
     {
         Open();
         Run($"drag {Pad} 10 0", "wait 2", "tap Btn_DetailedAnswer");

@@ -7,7 +7,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>J14: the tutorial of chapter 1 level 1, played through the start's GameHost on a new profile.</summary>
+/// <summary>The tutorial of chapter 1 level 1, played through the start's GameHost on a new profile.</summary>
 [Collection("game")]
 public class GuideTests : World
 {
@@ -74,7 +74,7 @@ public class GuideTests : World
     }
 
     [Fact]
-    public void J14_GuideRunsEveryStepThenTheLevelSettlesAndIsScored()
+    public void GuideRunsEveryStepThenTheLevelSettlesAndIsScored()
     {
         PlayGuide(15);
         Results results = new GameObject("Results").AddComponent<Results>();
@@ -91,7 +91,7 @@ public class GuideTests : World
     }
 
     [Fact]
-    public void J14_ScoredFirstLevelStartsWithoutGuide()
+    public void ScoredFirstLevelStartsWithoutGuide()
     {
         PlayGuide();
         OpenLevel1();

@@ -7,7 +7,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// The level select (J1, J4, J5, J6, J11, J12) played through the start's GameHost.
+// The level select played through the start's GameHost.
 [Collection("game")]
 public class LevelSelectTests : World
 {
@@ -21,7 +21,7 @@ public class LevelSelectTests : World
     static RectTransform Rt(string spec) { return (RectTransform)GameHost.Find(spec).transform; }
 
     [Fact]
-    public void J1_MainPageShowsVersionAndAgreementToggle()
+    public void MainPageShowsVersionAndAgreementToggle()
     {
         Boot();
         string s = Plain();
@@ -30,7 +30,7 @@ public class LevelSelectTests : World
     }
 
     [Fact]
-    public void J4_TipsTextOpensAgreementAndStartNeedsToggle()
+    public void TipsTextOpensAgreementAndStartNeedsToggle()
     {
         GameHost h = Boot();
         h.Command("tap Text_Tips");
@@ -42,7 +42,7 @@ public class LevelSelectTests : World
     }
 
     [Fact]
-    public void J5_ChapterCardsWithScoresAndLocksAndBack()
+    public void ChapterCardsWithScoresAndLocksAndBack()
     {
         GameHost h = Boot();
         float angle = GameHost.Find("Rt_FengChe").transform.localEulerAngles.z;
@@ -61,7 +61,7 @@ public class LevelSelectTests : World
     }
 
     [Fact]
-    public void J6_LevelPagesWithLocksStarsCrownAndPageTurning()
+    public void LevelPagesWithLocksStarsCrownAndPageTurning()
     {
         GameHost h = Chapters();
         MjLogicData.Instance.FnRefreshPlayerData(1, 1, 3, true);
@@ -82,7 +82,7 @@ public class LevelSelectTests : World
     }
 
     [Fact]
-    public void J11_SettingsTraySlidesAndMutesSurviveRestart()
+    public void SettingsTraySlidesAndMutesSurviveRestart()
     {
         GameHost h = Boot();
         Run(h, "tap Btn_Setting", "wait 0.5");
@@ -99,7 +99,7 @@ public class LevelSelectTests : World
     }
 
     [Fact]
-    public void J12_FormulaOverlayOpensSwitchesTabsAndCloses()
+    public void FormulaOverlayOpensSwitchesTabsAndCloses()
     {
         GameHost h = Chapters();
         h.Command("tap Rt_Top/Btn_Formula");

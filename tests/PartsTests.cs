@@ -33,7 +33,7 @@ public class PartsTests : World
     static IEnumerator Then(IEnumerator co, Action done) { yield return co; done(); }
 
     [Fact]
-    public void J18_Resources()
+    public void ResourcesLoadByNameQueuedAndAfterCleanRes()
     {
         var r = ResourcesManager.Instance;
         Assert.Equal("TestObj", r.FnGetObjectByName("TestObj").name);
@@ -55,7 +55,7 @@ public class PartsTests : World
     static string Loaded() { return string.Join(",", AssetBundle.GetAllLoadedAssetBundles().Select(b => b.name).OrderBy(n => n)); }
 
     [Fact]
-    public void J19_Bundles_FontKeptOthersUnloaded()
+    public void Bundles_FontKeptOthersUnloaded()
     {
         foreach (AssetBundle b in AssetBundle.GetAllLoadedAssetBundles()) b.Unload(false);
         string o = P.Replace('\\', '/') + "/out/";
@@ -76,7 +76,7 @@ public class PartsTests : World
     }
 
     [Fact]
-    public void J20_Download()
+    public void DownloadWritesTheFileWithProgressAndNoneOnAnError()
     {
         string dir = P + "/srv", dest = dir + ".bin";
         byte[] data = new byte[50000];
@@ -97,7 +97,7 @@ public class PartsTests : World
     }
 
     [Fact]
-    public void J21_MapAndScene()
+    public void MapAndScene()
     {
         GameObject root = Ui("Map");
         root.AddComponent<MapMono>();
@@ -130,7 +130,7 @@ public class PartsTests : World
     }
 
     [Fact]
-    public void J22_NotchFit_DeltasPerSide()
+    public void NotchFit_DeltasPerSide()
     {
         var rt = (RectTransform)Ui("Top").transform;
         rt.anchoredPosition = new Vector2(10, 20);
@@ -163,7 +163,7 @@ public class PartsTests : World
     }
 
     [Fact]
-    public void J22_CameraScale_TallVsWide()
+    public void CameraScale_TallVsWide()
     {
         Assert.Equal(60f * 1624 / 1334, Fov(1125, 2436), 3);
         Assert.Equal(60f, Fov(750, 1334), 3);
@@ -184,7 +184,7 @@ public class PartsTests : World
     }
 
     [Fact]
-    public void J23_ImageAnimation_LoopAndVanish()
+    public void ImageAnimation_LoopAndVanish()
     {
         ImageAnimation a = Anim(true);
         string seen = "";
@@ -198,7 +198,7 @@ public class PartsTests : World
     }
 
     [Fact]
-    public void J23_OtherEffects()
+    public void FlickerMeteorRotationAndShelterEffects()
     {
         Image flick = Ui("Flick").AddComponent<Image>(), star = Ui("Star").AddComponent<Image>();
         flick.gameObject.AddComponent<UIAlphaFlicker>();
@@ -216,7 +216,7 @@ public class PartsTests : World
     }
 
     [Fact]
-    public void J24_PanelsByName_FilesToNew()
+    public void PanelsByName_FilesToNew()
     {
         string cfg = "/AssetBundles/Android/asset_bindle_config.bin";
         new GameHost(P, false, 1).Command("wait 1");

@@ -6,7 +6,7 @@ using QFramework.Example;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The start's jobs J1, J15, J16, played through the start's GameHost on a new profile.</summary>
+/// <summary>Start-up, tips and analytics, played through the start's GameHost on a new profile.</summary>
 [Collection("game")]
 public class StartTests : World
 {
@@ -20,7 +20,7 @@ public class StartTests : World
     static int Shown(string text) { return Plain().Split('\n').Count(l => l.EndsWith("\"" + text + "\"")); }
 
     [Fact]
-    public void J1_OfflineStartOpensLevelSelectWithMusicAndSendsStartGameOnce()
+    public void OfflineStartOpensLevelSelectWithMusicAndSendsStartGameOnce()
     {
         Start();
         Assert.Contains("Txt_Version  \"V.1.0.0.11\"", Plain());
@@ -37,7 +37,7 @@ public class StartTests : World
     }
 
     [Fact]
-    public void J15_TipsStackFadeAndAreReused()
+    public void TipsStackFadeAndAreReused()
     {
         GameHost host = Start();
         const string tip = "请确认及勾选同意服务条款，即可进入游戏";
@@ -53,7 +53,7 @@ public class StartTests : World
     }
 
     [Fact]
-    public void J16_UmengGetsLevelEventsOnceAndPauseResumeQuit()
+    public void UmengGetsLevelEventsOnceAndPauseResumeQuit()
     {
         GameHost host = Start();
         UIManager.Instance.SendMsg(new QMjLevelMsg("InTheFirstPass"));

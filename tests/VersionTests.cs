@@ -7,7 +7,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Version check and hotfix (J2) against the stand-in version server, and the hotfix confirm panel (J3).</summary>
+/// <summary>Version check and hotfix against the stand-in version server, and the hotfix confirm panel.</summary>
 [Collection("game")]
 public class VersionTests : World
 {
@@ -42,7 +42,7 @@ public class VersionTests : World
     }
 
     [Fact]
-    public void J2_NewerVersionDownloadsOnceBehindLoadingAndTakesTheReply()
+    public void NewerVersionDownloadsOnceBehindLoadingAndTakesTheReply()
     {
         Serve("1.0.0.12");
         Assert.Contains("Txt_Version  \"V.1.0.0.12\"", Boot());
@@ -59,7 +59,7 @@ public class VersionTests : World
     }
 
     [Fact]
-    public void J2_FailedHotfixFileKeepsTheLocalVersionUntilItLands()
+    public void FailedHotfixFileKeepsTheLocalVersionUntilItLands()
     {
         Serve("1.0.0.12");
         File.Delete(Path.Combine(Folder, "srv/1.0.0.12/b.bin"));
@@ -71,7 +71,7 @@ public class VersionTests : World
     }
 
     [Fact]
-    public void J2_SameVersionStartsAtOnce()
+    public void SameVersionStartsAtOnce()
     {
         Serve("1.0.0.11");
         Assert.Contains("Txt_Version  \"V.1.0.0.11\"", Boot());
@@ -81,7 +81,7 @@ public class VersionTests : World
     }
 
     [Fact]
-    public void J2_UnreachableOrServerDownStartsWithLocalVersion()
+    public void UnreachableOrServerDownStartsWithLocalVersion()
     {
         Serve("1.0.0.12");
         Assert.Contains("Txt_Version  \"V.1.0.0.11\"", Boot(false));
@@ -95,7 +95,7 @@ public class VersionTests : World
     }
 
     [Fact]
-    public void J3_HotFixCheckShowsVersionsAndRunsItsActions()
+    public void HotFixCheckShowsVersionsAndRunsItsActions()
     {
         Serve("1.0.0.11");
         Boot(false);
