@@ -8,18 +8,19 @@ public class CameraScale : MonoBehaviour
         var referenceHeight =1334 ;
         var referenceWidth = 750;
         int WillUserHeight;
-        // Only a screen taller than 1334/750 widens the view: its height at the reference width
-        // over the reference height, e.g. 1125x2436 gives round(750/1125*2436) = 1624, 1624/1334.
-        if ((float)Screen.height / Screen.width > (float)referenceHeight / referenceWidth)
+        // The game is landscape at 1334x750. A screen narrower than that, such as 4:3, widens the
+        // view by its height at width 1334 over 750, so the scene keeps its width: 2048x1536 gives
+        // round(1334/2048*1536) = 1000, 1000/750. A wider screen keeps the view.
+        if ((float)Screen.height / Screen.width > (float)referenceWidth / referenceHeight)
         {
-            WillUserHeight = (int)Mathf.Round((float)referenceWidth / Screen.width * Screen.height);
+            WillUserHeight = (int)Mathf.Round((float)referenceHeight / Screen.width * Screen.height);
         }
         else
         {
-            WillUserHeight = referenceHeight;
+            WillUserHeight = referenceWidth;
         }
         var vCamera = GetComponent<Camera>();
-        float ScaleNeed =(float)WillUserHeight / referenceHeight ;
+        float ScaleNeed =(float)WillUserHeight / 750 ;
         // Multiplies the current FOV, so it is applied once in Start; running it again would
         // compound the change.
         vCamera.fieldOfView = vCamera.fieldOfView * ScaleNeed;

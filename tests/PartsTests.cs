@@ -165,9 +165,9 @@ public class PartsTests : World
     [Fact]
     public void CameraScale_TallVsWide()
     {
-        Assert.Equal(60f * 1624 / 1334, Fov(1125, 2436), 3);
-        Assert.Equal(60f, Fov(750, 1334), 3);
         Assert.Equal(60f, Fov(1334, 750), 3);
+        Assert.Equal(60f, Fov(2436, 1125), 3);
+        Assert.Equal(80f, Fov(2048, 1536), 3);
     }
 
     static ImageAnimation Anim(bool loop)
